@@ -1,0 +1,403 @@
+// Stand-in for the XNA Framework 1.0 game loop: Game, its components and services. It is
+// headless: frames run at a fixed 60 a second, input comes from standard input (StandIn.cs),
+// and nothing is rasterized.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Diagnostics;
+using System.Threading;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Microsoft.Xna.Framework
+{
+    public enum PlayerIndex { One, Two, Three, Four }
+
+    /// <summary>A snapshot of the timing values of one frame.</summary>
+    public class GameTime
+    {
+        private TimeSpan totalRealTime, elapsedRealTime, totalGameTime, elapsedGameTime;
+
+        public GameTime() { }
+
+        public GameTime(TimeSpan totalRealTime, TimeSpan elapsedRealTime, TimeSpan totalGameTime, TimeSpan elapsedGameTime)
+        {
+            this.totalRealTime = totalRealTime;
+            this.elapsedRealTime = elapsedRealTime;
+            this.totalGameTime = totalGameTime;
+            this.elapsedGameTime = elapsedGameTime;
+        }
+
+        public TimeSpan TotalRealTime { get { return totalRealTime; } }
+        public TimeSpan ElapsedRealTime { get { return elapsedRealTime; } }
+        public TimeSpan TotalGameTime { get { return totalGameTime; } }
+        public TimeSpan ElapsedGameTime { get { return elapsedGameTime; } }
+    }
+
+    public interface IGameComponent
+    {
+        void Initialize();
+    }
+
+    public interface IUpdateable
+    {
+        bool Enabled { get; }
+        int UpdateOrder { get; }
+        void Update(GameTime gameTime);
+    }
+
+    public interface IDrawable
+    {
+        bool Visible { get; }
+        int DrawOrder { get; }
+        void Draw(GameTime gameTime);
+    }
+
+    public class GameComponentCollectionEventArgs : EventArgs
+    {
+        private IGameComponent component;
+        public GameComponentCollectionEventArgs(IGameComponent gameComponent) { component = gameComponent; }
+        public IGameComponent GameComponent { get { return component; } }
+    }
+
+    /// <summary>The game's components; raises ComponentAdded and ComponentRemoved.</summary>
+    public sealed class GameComponentCollection : Collection<IGameComponent>
+    {
+        public event EventHandler<GameComponentCollectionEventArgs> ComponentAdded;
+        public event EventHandler<GameComponentCollectionEventArgs> ComponentRemoved;
+
+        protected override void InsertItem(int index, IGameComponent item)
+        {
+            base.InsertItem(index, item);
+            if (ComponentAdded != null) ComponentAdded(this, new GameComponentCollectionEventArgs(item));
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            IGameComponent item = this[index];
+            base.RemoveItem(index);
+            if (ComponentRemoved != null) ComponentRemoved(this, new GameComponentCollectionEventArgs(item));
+        }
+
+        protected override void ClearItems()
+        {
+            while (Count > 0) RemoveItem(Count - 1);
+        }
+
+        protected override void SetItem(int index, IGameComponent item)
+        {
+            RemoveItem(index);
+            InsertItem(index, item);
+        }
+    }
+
+    /// <summary>A service container; the graphics device manager registers itself here.</summary>
+    public class GameServiceContainer : IServiceProvider
+    {
+        private Dictionary<Type, object> services = new Dictionary<Type, object>();
+
+        public void AddService(Type type, object provider) { services.Add(type, provider); }
+        public void RemoveService(Type type) { services.Remove(type); }
+        public object GetService(Type type)
+        {
+            object o;
+            return services.TryGetValue(type, out o) ? o : null;
+        }
+    }
+
+    /// <summary>The game window: only its title is kept, since no window opens.</summary>
+    public class GameWindow
+    {
+        private string title = string.Empty;
+        public string Title { get { return title; } set { title = value ?? string.Empty; } }
+        public Rectangle ClientBounds { get { return new Rectangle(0, 0, GraphicsDevice.DefaultWidth, GraphicsDevice.DefaultHeight); } }
+    }
+
+    public interface IGraphicsDeviceService
+    {
+        GraphicsDevice GraphicsDevice { get; }
+    }
+
+    /// <summary>Creates the graphics device when the game runs and serves it to components.</summary>
+    public class GraphicsDeviceManager : IGraphicsDeviceService, IDisposable
+    {
+        private Game game;
+        private GraphicsDevice device;
+        private bool isFullScreen;
+
+        public GraphicsDeviceManager(Game game)
+        {
+            if (game == null) throw new ArgumentNullException("game");
+            this.game = game;
+            game.Services.AddService(typeof(IGraphicsDeviceService), this);
+            game.graphicsManager = this;
+        }
+
+        public GraphicsDevice GraphicsDevice { get { return device; } }
+        public bool IsFullScreen { get { return isFullScreen; } set { isFullScreen = value; } }
+        public int PreferredBackBufferWidth { get { return GraphicsDevice.DefaultWidth; } set { } }
+        public int PreferredBackBufferHeight { get { return GraphicsDevice.DefaultHeight; } set { } }
+
+        public void ToggleFullScreen() { isFullScreen = !isFullScreen; }
+        public void ApplyChanges() { }
+
+        internal void CreateDevice()
+        {
+            if (device == null) device = new GraphicsDevice();
+        }
+
+        public void Dispose()
+        {
+            if (device != null) device.Dispose();
+            device = null;
+        }
+    }
+
+    /// <summary>A component that is updated each frame.</summary>
+    public class GameComponent : IGameComponent, IUpdateable, IDisposable
+    {
+        private Game game;
+        private bool enabled = true;
+        private int updateOrder;
+
+        public event EventHandler EnabledChanged;
+        public event EventHandler UpdateOrderChanged;
+        public event EventHandler Disposed;
+
+        public GameComponent(Game game) { this.game = game; }
+
+        public Game Game { get { return game; } }
+
+        public bool Enabled
+        {
+            get { return enabled; }
+            set
+            {
+                if (enabled == value) return;
+                enabled = value;
+                if (EnabledChanged != null) EnabledChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public int UpdateOrder
+        {
+            get { return updateOrder; }
+            set
+            {
+                if (updateOrder == value) return;
+                updateOrder = value;
+                if (UpdateOrderChanged != null) UpdateOrderChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public virtual void Initialize() { }
+        public virtual void Update(GameTime gameTime) { }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (game != null) game.Components.Remove(this);
+                if (Disposed != null) Disposed(this, EventArgs.Empty);
+            }
+        }
+    }
+
+    /// <summary>A component that is also drawn each frame.</summary>
+    public class DrawableGameComponent : GameComponent, IDrawable
+    {
+        private bool visible = true;
+        private int drawOrder;
+
+        public event EventHandler VisibleChanged;
+        public event EventHandler DrawOrderChanged;
+
+        public DrawableGameComponent(Game game) : base(game) { }
+
+        public GraphicsDevice GraphicsDevice
+        {
+            get
+            {
+                IGraphicsDeviceService service = (IGraphicsDeviceService)Game.Services.GetService(typeof(IGraphicsDeviceService));
+                if (service == null) throw new InvalidOperationException("No graphics device service.");
+                return service.GraphicsDevice;
+            }
+        }
+
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                if (visible == value) return;
+                visible = value;
+                if (VisibleChanged != null) VisibleChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public int DrawOrder
+        {
+            get { return drawOrder; }
+            set
+            {
+                if (drawOrder == value) return;
+                drawOrder = value;
+                if (DrawOrderChanged != null) DrawOrderChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            LoadGraphicsContent(true);
+        }
+
+        public virtual void Draw(GameTime gameTime) { }
+        protected virtual void LoadGraphicsContent(bool loadAllContent) { }
+        protected virtual void UnloadGraphicsContent(bool unloadAllContent) { }
+    }
+
+    /// <summary>
+    /// The game host. Run creates the device, initializes the game and its components, then
+    /// runs fixed 1/60 s frames (input, Update, Draw) until Exit or the end of standard input.
+    /// </summary>
+    public class Game : IDisposable
+    {
+        private static readonly TimeSpan frameTime = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60);
+
+        private GameComponentCollection components = new GameComponentCollection();
+        private GameServiceContainer services = new GameServiceContainer();
+        private GameWindow window = new GameWindow();
+        private List<IGameComponent> notYetInitialized = new List<IGameComponent>();
+        private bool initialized;
+        private bool exitRequested;
+        internal GraphicsDeviceManager graphicsManager;
+
+        public Game()
+        {
+            components.ComponentAdded += new EventHandler<GameComponentCollectionEventArgs>(ComponentAdded);
+            components.ComponentRemoved += new EventHandler<GameComponentCollectionEventArgs>(ComponentRemoved);
+        }
+
+        public GameComponentCollection Components { get { return components; } }
+        public GameServiceContainer Services { get { return services; } }
+        public GameWindow Window { get { return window; } }
+        public bool IsMouseVisible { get; set; }
+        public bool IsFixedTimeStep { get { return true; } set { } }
+        public TimeSpan TargetElapsedTime { get { return frameTime; } set { } }
+        public bool IsActive { get { return true; } }
+
+        private void ComponentAdded(object sender, GameComponentCollectionEventArgs e)
+        {
+            if (initialized) e.GameComponent.Initialize();
+            else notYetInitialized.Add(e.GameComponent);
+        }
+
+        private void ComponentRemoved(object sender, GameComponentCollectionEventArgs e)
+        {
+            if (!initialized) notYetInitialized.Remove(e.GameComponent);
+        }
+
+        public void Run()
+        {
+            if (graphicsManager != null) graphicsManager.CreateDevice();
+            Initialize();
+
+            TimeSpan total = TimeSpan.Zero;
+            Stopwatch clock = Stopwatch.StartNew();
+            long frame = 0;
+            while (!exitRequested)
+            {
+                if (!StandIn.NextFrame(this)) break;
+                total += frameTime;
+                GameTime gameTime = new GameTime(total, frameTime, total, frameTime);
+                Update(gameTime);
+                StandIn.BeginDraw();
+                Draw(gameTime);
+                frame++;
+                // Frames are paced at 60 a second.
+                TimeSpan wait = TimeSpan.FromTicks(frameTime.Ticks * frame) - clock.Elapsed;
+                if (wait > TimeSpan.Zero) Thread.Sleep(wait);
+            }
+            UnloadGraphicsContent(true);
+        }
+
+        public void Exit() { exitRequested = true; }
+
+        protected virtual void Initialize()
+        {
+            while (notYetInitialized.Count > 0)
+            {
+                IGameComponent c = notYetInitialized[0];
+                notYetInitialized.RemoveAt(0);
+                c.Initialize();
+            }
+            initialized = true;
+            LoadGraphicsContent(true);
+        }
+
+        protected virtual void LoadGraphicsContent(bool loadAllContent) { }
+        protected virtual void UnloadGraphicsContent(bool unloadAllContent) { }
+
+        protected virtual void Update(GameTime gameTime)
+        {
+            List<IUpdateable> list = new List<IUpdateable>();
+            foreach (IGameComponent c in components)
+                if (c is IUpdateable) list.Add((IUpdateable)c);
+            // A stable sort keeps components of equal order in the order they were added.
+            IUpdateable[] sorted = list.ToArray();
+            int[] keys = new int[sorted.Length];
+            for (int i = 0; i < sorted.Length; i++) keys[i] = sorted[i].UpdateOrder;
+            StableSort(keys, sorted);
+            foreach (IUpdateable u in sorted)
+                if (u.Enabled) u.Update(gameTime);
+        }
+
+        protected virtual void Draw(GameTime gameTime)
+        {
+            List<IDrawable> list = new List<IDrawable>();
+            foreach (IGameComponent c in components)
+                if (c is IDrawable) list.Add((IDrawable)c);
+            IDrawable[] sorted = list.ToArray();
+            int[] keys = new int[sorted.Length];
+            for (int i = 0; i < sorted.Length; i++) keys[i] = sorted[i].DrawOrder;
+            StableSort(keys, sorted);
+            foreach (IDrawable d in sorted)
+                if (d.Visible) d.Draw(gameTime);
+        }
+
+        private static void StableSort<T>(int[] keys, T[] items)
+        {
+            for (int i = 1; i < keys.Length; i++)
+            {
+                int k = keys[i];
+                T item = items[i];
+                int j = i - 1;
+                while (j >= 0 && keys[j] > k)
+                {
+                    keys[j + 1] = keys[j];
+                    items[j + 1] = items[j];
+                    j--;
+                }
+                keys[j + 1] = k;
+                items[j + 1] = item;
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing && graphicsManager != null) graphicsManager.Dispose();
+        }
+    }
+}

@@ -1,0 +1,437 @@
+// Stand-in for the XNA Framework 1.0 graphics types. Nothing is rasterized: each draw call is
+// recorded (StandIn.cs) so that the `screen` input line can print what the last frame drew.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Microsoft.Xna.Framework.Graphics
+{
+    public enum ResourceUsage { None = 0, AutoGenerateMipMap = 1024, Dynamic = 512, Points = 64, WriteOnly = 8 }
+    public enum ResourceManagementMode { Automatic, Manual }
+    public enum SurfaceFormat { Unknown = -1, Color = 1, Bgr32 = 2, Bgra5551 = 3, Alpha8 = 15 }
+    public enum SpriteBlendMode { None, AlphaBlend, Additive }
+    public enum SpriteSortMode { Deferred, Immediate, Texture, BackToFront, FrontToBack }
+    public enum SaveStateMode { None, SaveState }
+    public enum SpriteEffects { None = 0, FlipHorizontally = 1, FlipVertically = 256 }
+    public enum PrimitiveType { PointList = 1, LineList = 2, LineStrip = 3, TriangleList = 4, TriangleStrip = 5, TriangleFan = 6 }
+    public enum VertexElementFormat { Single = 0, Vector2 = 1, Vector3 = 2, Vector4 = 3, Color = 4 }
+    public enum VertexElementMethod { Default = 0 }
+    public enum VertexElementUsage { Position = 0, Normal = 3, TextureCoordinate = 5, Color = 10 }
+
+    /// <summary>A colour with byte channels, packed as in XNA.</summary>
+    [Serializable]
+    public struct Color : IEquatable<Color>
+    {
+        private byte r, g, b, a;
+
+        public Color(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color(byte r, byte g, byte b) : this(r, g, b, 255) { }
+        public Color(Vector3 color) : this(ToByte(color.X), ToByte(color.Y), ToByte(color.Z), 255) { }
+
+        private static byte ToByte(float f) { return (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f); }
+
+        public byte R { get { return r; } set { r = value; } }
+        public byte G { get { return g; } set { g = value; } }
+        public byte B { get { return b; } set { b = value; } }
+        public byte A { get { return a; } set { a = value; } }
+
+        public Vector3 ToVector3() { return new Vector3(r / 255f, g / 255f, b / 255f); }
+
+        public static Color TransparentBlack { get { return new Color(0, 0, 0, 0); } }
+        public static Color White { get { return new Color(255, 255, 255, 255); } }
+        public static Color Black { get { return new Color(0, 0, 0, 255); } }
+        public static Color Red { get { return new Color(255, 0, 0, 255); } }
+        public static Color Green { get { return new Color(0, 128, 0, 255); } }
+        public static Color Blue { get { return new Color(0, 0, 255, 255); } }
+        public static Color Yellow { get { return new Color(255, 255, 0, 255); } }
+        public static Color Gray { get { return new Color(128, 128, 128, 255); } }
+        public static Color CornflowerBlue { get { return new Color(100, 149, 237, 255); } }
+
+        public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
+        public static bool operator !=(Color x, Color y) { return !(x == y); }
+        public bool Equals(Color other) { return this == other; }
+        public override bool Equals(object obj) { return obj is Color && this == (Color)obj; }
+        public override int GetHashCode() { return (r << 24) | (g << 16) | (b << 8) | a; }
+        public override string ToString() { return "{R:" + r + " G:" + g + " B:" + b + " A:" + a + "}"; }
+    }
+
+    /// <summary>The area of the back buffer drawn to.</summary>
+    [Serializable]
+    public struct Viewport
+    {
+        private int x, y, width, height;
+        private float minDepth, maxDepth;
+
+        public int X { get { return x; } set { x = value; } }
+        public int Y { get { return y; } set { y = value; } }
+        public int Width { get { return width; } set { width = value; } }
+        public int Height { get { return height; } set { height = value; } }
+        public float MinDepth { get { return minDepth; } set { minDepth = value; } }
+        public float MaxDepth { get { return maxDepth; } set { maxDepth = value; } }
+    }
+
+    /// <summary>Device state that the project sets.</summary>
+    public class RenderState
+    {
+        private float pointSize = 1.0f;
+        public float PointSize { get { return pointSize; } set { pointSize = value; } }
+    }
+
+    /// <summary>One vertex stream of the device.</summary>
+    public class VertexStream
+    {
+        private VertexBuffer source;
+        private int offset, stride;
+
+        public VertexBuffer VertexBuffer { get { return source; } }
+        public int OffsetInBytes { get { return offset; } }
+        public int VertexStride { get { return stride; } }
+
+        public void SetSource(VertexBuffer vb, int offsetInBytes, int vertexStride)
+        {
+            source = vb;
+            offset = offsetInBytes;
+            stride = vertexStride;
+        }
+    }
+
+    public class VertexStreamCollection
+    {
+        private VertexStream[] streams = new VertexStream[] { new VertexStream(), new VertexStream() };
+        public VertexStream this[int index] { get { return streams[index]; } }
+    }
+
+    /// <summary>The headless graphics device: an 800x600 viewport whose draw calls are recorded.</summary>
+    public class GraphicsDevice : IDisposable
+    {
+        internal const int DefaultWidth = 800, DefaultHeight = 600;
+
+        private Viewport viewport;
+        private RenderState renderState = new RenderState();
+        private VertexStreamCollection vertices = new VertexStreamCollection();
+        private VertexDeclaration vertexDeclaration;
+        internal BasicEffect activeEffect;
+
+        public GraphicsDevice()
+        {
+            viewport.Width = DefaultWidth;
+            viewport.Height = DefaultHeight;
+            viewport.MaxDepth = 1.0f;
+        }
+
+        public Viewport Viewport { get { return viewport; } set { viewport = value; } }
+        public RenderState RenderState { get { return renderState; } }
+        public VertexStreamCollection Vertices { get { return vertices; } }
+        public VertexDeclaration VertexDeclaration { get { return vertexDeclaration; } set { vertexDeclaration = value; } }
+
+        public void Clear(Color color) { StandIn.RecordClear(color); }
+
+        public void DrawPrimitives(PrimitiveType primitiveType, int startVertex, int primitiveCount)
+        {
+            if (vertices[0].VertexBuffer == null || vertexDeclaration == null)
+                throw new InvalidOperationException("A vertex declaration and stream 0 must be set before DrawPrimitives.");
+            StandIn.RecordPrimitives(primitiveType, primitiveCount, activeEffect);
+        }
+
+        public void Dispose() { }
+    }
+
+    /// <summary>Base of the graphics resources.</summary>
+    public abstract class GraphicsResource : IDisposable
+    {
+        private bool isDisposed;
+        public bool IsDisposed { get { return isDisposed; } }
+        public string Name { get; set; }
+        public virtual void Dispose() { isDisposed = true; }
+    }
+
+    public abstract class Texture : GraphicsResource { }
+
+    /// <summary>A 2D texture: its size is kept (read from PNG or DDS data by FromFile); no pixels are decoded.</summary>
+    public class Texture2D : Texture
+    {
+        private int width, height;
+        private string sourceName;
+
+        public Texture2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, ResourceUsage usage, SurfaceFormat format, ResourceManagementMode resourceManagementMode)
+        {
+            if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
+            this.width = width;
+            this.height = height;
+        }
+
+        public Texture2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, ResourceUsage usage, SurfaceFormat format)
+            : this(graphicsDevice, width, height, numberLevels, usage, format, ResourceManagementMode.Automatic) { }
+
+        public int Width { get { return width; } }
+        public int Height { get { return height; } }
+
+        /// <summary>The file the texture came from, or null.</summary>
+        public string SourceName { get { return sourceName; } }
+
+        public void SetData<T>(T[] data) where T : struct
+        {
+            if (data == null) throw new ArgumentNullException("data");
+        }
+
+        public static Texture2D FromFile(GraphicsDevice graphicsDevice, string filename)
+        {
+            using (FileStream fs = File.OpenRead(filename))
+            {
+                return FromFile(graphicsDevice, fs);
+            }
+        }
+
+        public static Texture2D FromFile(GraphicsDevice graphicsDevice, Stream textureStream)
+        {
+            if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
+            if (textureStream == null) throw new ArgumentNullException("textureStream");
+            byte[] head = new byte[24];
+            int read = 0, n;
+            while (read < head.Length && (n = textureStream.Read(head, read, head.Length - read)) > 0) read += n;
+            int w, h;
+            if (read >= 24 && head[0] == 0x89 && head[1] == 'P' && head[2] == 'N' && head[3] == 'G')
+            {
+                w = (head[16] << 24) | (head[17] << 16) | (head[18] << 8) | head[19];
+                h = (head[20] << 24) | (head[21] << 16) | (head[22] << 8) | head[23];
+            }
+            else if (read >= 20 && head[0] == 'D' && head[1] == 'D' && head[2] == 'S' && head[3] == ' ')
+            {
+                h = BitConverter.ToInt32(head, 12);
+                w = BitConverter.ToInt32(head, 16);
+            }
+            else
+            {
+                throw new InvalidOperationException("The texture data is not a PNG or DDS image.");
+            }
+            Texture2D t = new Texture2D(graphicsDevice, w, h, 1, ResourceUsage.None, SurfaceFormat.Color);
+            FileStream fs = textureStream as FileStream;
+            if (fs != null) t.sourceName = Path.GetFileName(fs.Name);
+            return t;
+        }
+    }
+
+    /// <summary>Records sprites between Begin and End.</summary>
+    public class SpriteBatch : IDisposable
+    {
+        private GraphicsDevice device;
+        private bool inBeginEnd;
+
+        public SpriteBatch(GraphicsDevice graphicsDevice)
+        {
+            if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
+            device = graphicsDevice;
+        }
+
+        public GraphicsDevice GraphicsDevice { get { return device; } }
+
+        public void Begin() { Begin(SpriteBlendMode.AlphaBlend); }
+        public void Begin(SpriteBlendMode blendMode) { Begin(blendMode, SpriteSortMode.Deferred, SaveStateMode.None); }
+        public void Begin(SpriteBlendMode blendMode, SpriteSortMode sortMode, SaveStateMode stateMode)
+        {
+            if (inBeginEnd) throw new InvalidOperationException("End must be called before Begin can be called again.");
+            inBeginEnd = true;
+        }
+
+        public void End()
+        {
+            if (!inBeginEnd) throw new InvalidOperationException("Begin must be called before End.");
+            inBeginEnd = false;
+        }
+
+        public void Draw(Texture2D texture, Vector2 position, Color color)
+        {
+            Draw(texture, position, null, color);
+        }
+
+        public void Draw(Texture2D texture, Vector2 position, Rectangle? sourceRectangle, Color color)
+        {
+            CheckTexture(texture);
+            int w = sourceRectangle.HasValue ? sourceRectangle.Value.Width : texture.Width;
+            int h = sourceRectangle.HasValue ? sourceRectangle.Value.Height : texture.Height;
+            StandIn.RecordSprite(texture, new Rectangle((int)position.X, (int)position.Y, w, h), sourceRectangle, color);
+        }
+
+        public void Draw(Texture2D texture, Rectangle destinationRectangle, Color color)
+        {
+            Draw(texture, destinationRectangle, null, color);
+        }
+
+        public void Draw(Texture2D texture, Rectangle destinationRectangle, Rectangle? sourceRectangle, Color color)
+        {
+            CheckTexture(texture);
+            StandIn.RecordSprite(texture, destinationRectangle, sourceRectangle, color);
+        }
+
+        public void Draw(Texture2D texture, Rectangle destinationRectangle, Rectangle? sourceRectangle, Color color, float rotation, Vector2 origin, SpriteEffects effects, float layerDepth)
+        {
+            Draw(texture, destinationRectangle, sourceRectangle, color);
+        }
+
+        private void CheckTexture(Texture2D texture)
+        {
+            if (texture == null) throw new ArgumentNullException("texture");
+            if (!inBeginEnd) throw new InvalidOperationException("Begin must be called before Draw.");
+        }
+
+        public void Dispose() { }
+    }
+
+    /// <summary>Describes one element of a vertex.</summary>
+    public struct VertexElement
+    {
+        public short Stream, Offset;
+        public VertexElementFormat VertexElementFormat;
+        public VertexElementMethod VertexElementMethod;
+        public VertexElementUsage VertexElementUsage;
+        public byte UsageIndex;
+
+        public VertexElement(short stream, short offset, VertexElementFormat elementFormat, VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex)
+        {
+            Stream = stream;
+            Offset = offset;
+            VertexElementFormat = elementFormat;
+            VertexElementMethod = elementMethod;
+            VertexElementUsage = elementUsage;
+            UsageIndex = usageIndex;
+        }
+    }
+
+    public class VertexDeclaration : GraphicsResource
+    {
+        private VertexElement[] elements;
+
+        public VertexDeclaration(GraphicsDevice graphicsDevice, VertexElement[] elements)
+        {
+            if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
+            this.elements = (VertexElement[])elements.Clone();
+        }
+
+        public VertexElement[] GetVertexElements() { return (VertexElement[])elements.Clone(); }
+    }
+
+    /// <summary>A vertex with a position and a colour.</summary>
+    public struct VertexPositionColor
+    {
+        public Vector3 Position;
+        public Color Color;
+
+        public VertexPositionColor(Vector3 position, Color color)
+        {
+            Position = position;
+            Color = color;
+        }
+
+        public const int SizeInBytes = 16;
+
+        public static readonly VertexElement[] VertexElements = new VertexElement[]
+        {
+            new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
+            new VertexElement(0, 12, VertexElementFormat.Color, VertexElementMethod.Default, VertexElementUsage.Color, 0)
+        };
+    }
+
+    /// <summary>Holds the vertex data it is given.</summary>
+    public class VertexBuffer : GraphicsResource
+    {
+        private int sizeInBytes;
+        private Array data;
+
+        public VertexBuffer(GraphicsDevice graphicsDevice, int sizeInBytes, ResourceUsage usage, ResourceManagementMode resourceManagementMode)
+        {
+            if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
+            this.sizeInBytes = sizeInBytes;
+        }
+
+        public int SizeInBytes { get { return sizeInBytes; } }
+
+        public void SetData<T>(T[] data) where T : struct
+        {
+            if (data == null) throw new ArgumentNullException("data");
+            this.data = (T[])data.Clone();
+        }
+    }
+
+    public class EffectPool : IDisposable
+    {
+        public void Dispose() { }
+    }
+
+    /// <summary>A pass of an effect; Begin and End must pair inside the effect's Begin and End.</summary>
+    public class EffectPass
+    {
+        private Effect effect;
+        internal EffectPass(Effect effect) { this.effect = effect; }
+        public string Name { get { return "Pass0"; } }
+        public void Begin()
+        {
+            if (!effect.begun) throw new InvalidOperationException("Effect.Begin must be called before EffectPass.Begin.");
+        }
+        public void End() { }
+    }
+
+    public class EffectPassCollection : IEnumerable<EffectPass>
+    {
+        private List<EffectPass> passes = new List<EffectPass>();
+        internal EffectPassCollection(EffectPass pass) { passes.Add(pass); }
+        public int Count { get { return passes.Count; } }
+        public EffectPass this[int index] { get { return passes[index]; } }
+        public IEnumerator<EffectPass> GetEnumerator() { return passes.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return passes.GetEnumerator(); }
+    }
+
+    public class EffectTechnique
+    {
+        private EffectPassCollection passes;
+        internal EffectTechnique(Effect effect) { passes = new EffectPassCollection(new EffectPass(effect)); }
+        public EffectPassCollection Passes { get { return passes; } }
+    }
+
+    public abstract class Effect : GraphicsResource
+    {
+        private GraphicsDevice device;
+        private EffectTechnique technique;
+        internal bool begun;
+
+        protected Effect(GraphicsDevice graphicsDevice)
+        {
+            if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
+            device = graphicsDevice;
+            technique = new EffectTechnique(this);
+        }
+
+        public GraphicsDevice GraphicsDevice { get { return device; } }
+        public EffectTechnique CurrentTechnique { get { return technique; } }
+
+        public virtual void Begin()
+        {
+            begun = true;
+            device.activeEffect = this as BasicEffect;
+        }
+
+        public virtual void End()
+        {
+            begun = false;
+            device.activeEffect = null;
+        }
+    }
+
+    /// <summary>The basic effect: its matrices and colours are kept and recorded with each draw.</summary>
+    public class BasicEffect : Effect
+    {
+        private Matrix world = Matrix.Identity, view = Matrix.Identity, projection = Matrix.Identity;
+        private Vector3 diffuseColor = Vector3.One;
+        private float alpha = 1.0f;
+
+        public BasicEffect(GraphicsDevice device, EffectPool effectPool) : base(device) { }
+
+        public Matrix World { get { return world; } set { world = value; } }
+        public Matrix View { get { return view; } set { view = value; } }
+        public Matrix Projection { get { return projection; } set { projection = value; } }
+        public Vector3 DiffuseColor { get { return diffuseColor; } set { diffuseColor = value; } }
+        public float Alpha { get { return alpha; } set { alpha = value; } }
+        public bool VertexColorEnabled { get; set; }
+        public bool TextureEnabled { get; set; }
+    }
+}
