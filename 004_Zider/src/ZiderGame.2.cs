@@ -10,8 +10,8 @@ using Zider.Classes;
 using Zider.Interfaces;
 using Microsoft.Xna.Framework.Design;
 using System.Xml.Serialization;
-using FripperyXNA;
-using GameConsoleXNA;
+using xFripperyXNA;
+using xGameConsoleXNA;
 
 namespace Zider
 {

@@ -152,9 +152,6 @@ namespace Zider.Components
             // Debug commands
             game.console.ExtenderManager.Add(new xGameConsoleXNA.GenericCommands.GenericCommands(game.console.Console), true);
 
-            // Game commands
-            AddConsoleCommands();
-
 
             // Draws user interface 'Widgets'
             game.gui = new GUIRenderer(game);
@@ -174,6 +171,9 @@ namespace Zider.Components
 
             rr.NamedRectangles.Add(Res.MapBoundsKey, new RectangleRenderer.RectangleInfo(new Rectangle(0, 0, mapBoundX, mapBoundY), mapBoundColor, settings.MapBoundaryVisible));
             game.Components.Add(rr);
+
+            // Game commands: they need the RectangleRenderer and its map bounds rectangle
+            AddConsoleCommands();
 
             // Draws the grid over the game
             Color gridColor = new Color(settings.DefaultGridColorR,
@@ -198,7 +198,7 @@ namespace Zider.Components
 
         void AddConsoleCommands()
         {
-            game.console.ExtenderManager.Add(new Zider.Console.StandardCommands(game), true);
+            game.console.ExtenderManager.Add(new Zider.Console.StandardCommands(game, game.console.Console), true);
         }
 
         /// <summary>

@@ -72,14 +72,13 @@ namespace Zider.Components
       Rectangle r = zg.cam.ViewportRectangle;
       r.Inflate((int)(-(r.Width * 0.05f)), (int)(-(r.Height * 0.05f)));
 
-      if (zg.pointerPosition.Y >= r.Top && zg.pointerPosition.Y <= r.Bottom)
+      if (zg.pointerPosition.Y >= r.Top && zg.pointerPosition.Y <= r.Bottom && zg.pointerPosition.Y != r.Top + (r.Height / 2))
       {
         // Scrolling only happens while the pointer is inside the inner 90% of the viewport. The
         // pointer's distance from the vertical centre sets the direction: above the centre scrolls
         // up, below scrolls down. The speed is 0.5 pixels per elapsed millisecond.
         Vector3 direction = new Vector3(0, r.Top + (r.Height / 2), 0) - new Vector3(0, game.pointerPosition.Y, 0);
-        // At the exact centre the vector is zero, and Normalize gives NaN components. The NaN then
-        // reaches the offset through Math.Min and Math.Max.
+        // At the exact centre there is no direction to normalize, so nothing scrolls there.
         direction.Normalize();
         direction = direction * (-0.50f * gameTime.ElapsedGameTime.Milliseconds);
         offset = Math.Min(totalHeight, Math.Max(0, offset + direction.Y));
