@@ -549,7 +549,7 @@ namespace xGameConsoleXNA
 			char[] caAZ = az.ToCharArray();
 			char[] caaz = AZ.ToCharArray();
 			foreach (char cChar in CommandName) {
-				if ((cChar.ToString().IndexOfAny(caAZ) != -1 && cChar.ToString().IndexOfAny(caaz) != -1) && cChar != '_') {
+				if ((cChar.ToString().IndexOfAny(caAZ) == -1 && cChar.ToString().IndexOfAny(caaz) == -1) && cChar != '_') {
                     return false;
 				}
 			}

@@ -7,6 +7,7 @@ namespace xGameConsoleXNA.GenericCommands
     using System.Collections.Specialized;
 
     using xGameConsoleXNA.GenericCommands;
+    using Console = xGameConsoleXNA.Console;
 
     #endregion
     
@@ -111,13 +112,13 @@ namespace xGameConsoleXNA.GenericCommands
 
         internal void CommandIsBeingRemoved(string CommandName, CancelEventArgs e)
         {
-            if(disposed)
+            if(disposed || mobjCommandList.IndexOf(CommandName) == -1)
             {
                 return;
             }
             // Cancels only removal of a command this extender added, and only outside its own
-            // removal pass. A name missing from the list gives an IndexOf of -1, so other
-            // extenders' commands are never blocked.
+            // removal pass. Other extenders' commands return above, leaving e.Cancel to their
+            // owner's handler.
             e.Cancel = (((mobjCommandList.IndexOf(CommandName) != -1) & (mblnRemovingCommands == false)));
             if (e.Cancel == true)
             {

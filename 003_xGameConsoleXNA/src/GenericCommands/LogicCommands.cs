@@ -57,7 +57,7 @@ namespace xGameConsoleXNA.GenericCommands
             // FormatException instead of counting as false.
             if (Convert.ToBoolean(Args[0]))
             {
-                return mobjManager.Execute(Helpers.StringArrayToString(Args, 2, ' '), null);
+                return mobjManager.Execute(Helpers.StringArrayToString(Args, 2, ' '));
             }
 
             return null;
@@ -82,7 +82,7 @@ namespace xGameConsoleXNA.GenericCommands
 
             if (!Convert.ToBoolean(Args[0]))
             {
-                return mobjManager.Execute(Helpers.StringArrayToString(Args, 2, ' '), null);
+                return mobjManager.Execute(Helpers.StringArrayToString(Args, 2, ' '));
             }
 
             return null;
