@@ -332,6 +332,22 @@ namespace Microsoft.Xna.Framework.Graphics
         };
     }
 
+    /// <summary>A vertex with a position, a normal and a texture coordinate.</summary>
+    public struct VertexPositionNormalTexture
+    {
+        public Vector3 Position, Normal;
+        public Vector2 TextureCoordinate;
+
+        public VertexPositionNormalTexture(Vector3 position, Vector3 normal, Vector2 textureCoordinate)
+        {
+            Position = position;
+            Normal = normal;
+            TextureCoordinate = textureCoordinate;
+        }
+
+        public const int SizeInBytes = 32;
+    }
+
     /// <summary>Holds the vertex data it is given.</summary>
     public class VertexBuffer : GraphicsResource
     {

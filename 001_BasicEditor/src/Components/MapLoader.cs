@@ -158,7 +158,7 @@ namespace BasicEditor.Components
             switch(currentStep)
             {
                 case LoadSteps.LoadFile:
-                    info.Add("Loading file '" + gameFile);
+                    info.Add("Loading file '" + gameFile + "'");
                     try
                     {
 		                // Any load or format error propagates to the caller and leaves currentStep
@@ -195,7 +195,7 @@ namespace BasicEditor.Components
                 case LoadSteps.ParseMapBlockSize://width and height of the block.
                     ParseFloatNode(doc.DocumentElement, "blockwidth", out editor.CurrentMap.blockWidth);
                     ParseFloatNode(doc.DocumentElement, "blockheight", out editor.CurrentMap.blockHeight);
-                    info.Add("Map Size: " + editor.CurrentMap.blockWidth + ", " + editor.CurrentMap.blockHeight);
+                    info.Add("Block Size: " + editor.CurrentMap.blockWidth + ", " + editor.CurrentMap.blockHeight);
                     currentStep = LoadSteps.ParseTextures;
                     break;
 
