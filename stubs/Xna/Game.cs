@@ -313,7 +313,8 @@ namespace Microsoft.Xna.Framework
             long frame = 0;
             while (!exitRequested)
             {
-                if (!StandIn.NextFrame(this)) break;
+                // The window can close only once a frame has run, as a real window's would.
+                if (!StandIn.NextFrame(this) && frame > 0) break;
                 total += frameTime;
                 GameTime gameTime = new GameTime(total, frameTime, total, frameTime);
                 Update(gameTime);

@@ -30,6 +30,8 @@ namespace Zider.Components
             this.game = game;
             console = new xGameConsoleXNA.Console();
             extenderManager = new CommandExtenderManager(console.CommandManager);
+            // The other components keep the default order 0, so the open console covers them.
+            DrawOrder = 1;
         }
 
         public xGameConsoleXNA.Console Console { get { return console; } }
