@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -345,49 +346,19 @@ namespace Microsoft.Xna.Framework
         protected virtual void LoadGraphicsContent(bool loadAllContent) { }
         protected virtual void UnloadGraphicsContent(bool unloadAllContent) { }
 
+        // Each walks a copy of the list taken at the start, so a component may change the
+        // collection during its own Update. OrderBy is stable: components of equal order keep
+        // the order they were added in.
         protected virtual void Update(GameTime gameTime)
         {
-            List<IUpdateable> list = new List<IUpdateable>();
-            foreach (IGameComponent c in components)
-                if (c is IUpdateable) list.Add((IUpdateable)c);
-            // A stable sort keeps components of equal order in the order they were added.
-            IUpdateable[] sorted = list.ToArray();
-            int[] keys = new int[sorted.Length];
-            for (int i = 0; i < sorted.Length; i++) keys[i] = sorted[i].UpdateOrder;
-            StableSort(keys, sorted);
-            foreach (IUpdateable u in sorted)
+            foreach (IUpdateable u in components.OfType<IUpdateable>().OrderBy(u => u.UpdateOrder).ToArray())
                 if (u.Enabled) u.Update(gameTime);
         }
 
         protected virtual void Draw(GameTime gameTime)
         {
-            List<IDrawable> list = new List<IDrawable>();
-            foreach (IGameComponent c in components)
-                if (c is IDrawable) list.Add((IDrawable)c);
-            IDrawable[] sorted = list.ToArray();
-            int[] keys = new int[sorted.Length];
-            for (int i = 0; i < sorted.Length; i++) keys[i] = sorted[i].DrawOrder;
-            StableSort(keys, sorted);
-            foreach (IDrawable d in sorted)
+            foreach (IDrawable d in components.OfType<IDrawable>().OrderBy(d => d.DrawOrder).ToArray())
                 if (d.Visible) d.Draw(gameTime);
-        }
-
-        private static void StableSort<T>(int[] keys, T[] items)
-        {
-            for (int i = 1; i < keys.Length; i++)
-            {
-                int k = keys[i];
-                T item = items[i];
-                int j = i - 1;
-                while (j >= 0 && keys[j] > k)
-                {
-                    keys[j + 1] = keys[j];
-                    items[j + 1] = items[j];
-                    j--;
-                }
-                keys[j + 1] = k;
-                items[j + 1] = item;
-            }
         }
 
         public void Dispose()
