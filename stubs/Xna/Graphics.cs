@@ -82,17 +82,12 @@ namespace Microsoft.Xna.Framework.Graphics
     public class VertexStream
     {
         private VertexBuffer source;
-        private int offset, stride;
 
         public VertexBuffer VertexBuffer { get { return source; } }
-        public int OffsetInBytes { get { return offset; } }
-        public int VertexStride { get { return stride; } }
 
         public void SetSource(VertexBuffer vb, int offsetInBytes, int vertexStride)
         {
             source = vb;
-            offset = offsetInBytes;
-            stride = vertexStride;
         }
     }
 
@@ -140,10 +135,7 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>Base of the graphics resources.</summary>
     public abstract class GraphicsResource : IDisposable
     {
-        private bool isDisposed;
-        public bool IsDisposed { get { return isDisposed; } }
-        public string Name { get; set; }
-        public virtual void Dispose() { isDisposed = true; }
+        public virtual void Dispose() { }
     }
 
     public abstract class Texture : GraphicsResource { }
@@ -300,15 +292,10 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class VertexDeclaration : GraphicsResource
     {
-        private VertexElement[] elements;
-
         public VertexDeclaration(GraphicsDevice graphicsDevice, VertexElement[] elements)
         {
             if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
-            this.elements = (VertexElement[])elements.Clone();
         }
-
-        public VertexElement[] GetVertexElements() { return (VertexElement[])elements.Clone(); }
     }
 
     /// <summary>A vertex with a position and a colour.</summary>
@@ -348,24 +335,17 @@ namespace Microsoft.Xna.Framework.Graphics
         public const int SizeInBytes = 32;
     }
 
-    /// <summary>Holds the vertex data it is given.</summary>
+    /// <summary>A vertex buffer: nothing is rasterized, so the data is not kept.</summary>
     public class VertexBuffer : GraphicsResource
     {
-        private int sizeInBytes;
-        private Array data;
-
         public VertexBuffer(GraphicsDevice graphicsDevice, int sizeInBytes, ResourceUsage usage, ResourceManagementMode resourceManagementMode)
         {
             if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
-            this.sizeInBytes = sizeInBytes;
         }
-
-        public int SizeInBytes { get { return sizeInBytes; } }
 
         public void SetData<T>(T[] data) where T : struct
         {
             if (data == null) throw new ArgumentNullException("data");
-            this.data = (T[])data.Clone();
         }
     }
 
