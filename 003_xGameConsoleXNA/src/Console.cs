@@ -157,8 +157,8 @@ namespace xGameConsoleXNA
         }
 
         /// <summary>
-        /// Empties Entryline, prints the line, runs it and prints what the command returns (if
-        /// anything) on the next line.
+        /// Empties Entryline, prints the line and runs it; the command prints what it means to
+        /// show, and what it returns is left to feed other commands.
         /// </summary>
         private void DoProcessEntryLine()
         {
@@ -168,9 +168,7 @@ namespace xGameConsoleXNA
             if (e.Cancel)
                 return;
             Print(e.Text);
-            string strReturn = mobjCommandManager.Execute(e.Text);
-            if (!string.IsNullOrEmpty(strReturn))
-                Print(strReturn);
+            mobjCommandManager.Execute(e.Text);
         }
 
         #endregion

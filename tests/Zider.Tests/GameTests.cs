@@ -33,7 +33,7 @@ namespace Zider.Tests
             Assert.DoesNotContain("sprite 4x4", s[0]);
             Assert.Contains("sprite 4x4 dest 80,60,640,480 source full color 0,0,0,192", s[1]);
             Assert.Contains("text \"echo hi\"", s[1]);
-            Assert.Equal(2, s[1].Split("text \"hi\"").Length - 1); // printed by echo and as its result
+            Assert.Equal(2, s[1].Split("text \"hi\"").Length); // printed once, by echo
             Assert.DoesNotContain("sprite 4x4", s[2]);
         }
 

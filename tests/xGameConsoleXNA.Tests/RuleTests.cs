@@ -137,7 +137,7 @@ namespace xGameConsoleXNA.Tests
             Assert.Equal("echo Hi![\"/", con.Entryline);
             Type(con, Keys.Enter);
             Assert.Equal(string.Empty, con.Entryline);
-            Assert.Equal(new[] { "echo Hi![\"/", "Hi![\"/", "Hi![\"/" }, Helpers.StringCollectionToArray(con.Entries));
+            Assert.Equal(new[] { "echo Hi![\"/", "Hi![\"/" }, Helpers.StringCollectionToArray(con.Entries));
 
             con.Entries.Clear();
             con.PrintEvent += delegate (object s, PrintEventArgs e) { e.Cancel = e.Text.StartsWith("secret"); };
@@ -149,7 +149,7 @@ namespace xGameConsoleXNA.Tests
             Type(con, Keys.Enter);
             con.Entryline = "quit";
             Type(con, Keys.Enter);
-            Assert.Equal(new[] { "one", "two", "three", "", "echo loud", "loud", "loud" }, Helpers.StringCollectionToArray(con.Entries));
+            Assert.Equal(new[] { "one", "two", "three", "", "echo loud", "loud" }, Helpers.StringCollectionToArray(con.Entries));
         }
 
         [Fact]
