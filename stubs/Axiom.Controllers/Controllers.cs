@@ -24,7 +24,6 @@ namespace Axiom.Controllers
         private IControllerValue source;
         private IControllerValue destination;
         private IControllerFunction function;
-        private bool isEnabled = true;
 
         public Controller(IControllerValue source, IControllerValue destination, IControllerFunction function)
         {
@@ -33,15 +32,10 @@ namespace Axiom.Controllers
             this.function = function;
         }
 
-        public IControllerValue Source { get { return source; } set { source = value; } }
-        public IControllerValue Destination { get { return destination; } set { destination = value; } }
-        public IControllerFunction Function { get { return function; } set { function = value; } }
-        public bool IsEnabled { get { return isEnabled; } set { isEnabled = value; } }
-
         /// <summary>Writes function(source.Value) into destination.Value.</summary>
         public void Update()
         {
-            if (isEnabled) destination.Value = function.Execute(source.Value);
+            destination.Value = function.Execute(source.Value);
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the XNA Framework 1.0 content pipeline: an asset is the file asset + ".xnb"
-// under RootDirectory, resolved against the program's own folder. The file must exist; the
+// under the given root directory, resolved against the program's own folder. The file must exist; the
 // stand-in then creates the asked-for type (the font stand-in), since nothing is decoded.
 using System;
 using System.IO;
@@ -8,14 +8,11 @@ namespace Microsoft.Xna.Framework.Content
 {
     public class ContentLoadException : Exception
     {
-        public ContentLoadException() { }
         public ContentLoadException(string message) : base(message) { }
-        public ContentLoadException(string message, Exception innerException) : base(message, innerException) { }
     }
 
-    public class ContentManager : IDisposable
+    public class ContentManager
     {
-        private IServiceProvider serviceProvider;
         private string rootDirectory = string.Empty;
 
         public ContentManager(IServiceProvider serviceProvider) : this(serviceProvider, string.Empty) { }
@@ -23,12 +20,8 @@ namespace Microsoft.Xna.Framework.Content
         public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
         {
             if (serviceProvider == null) throw new ArgumentNullException("serviceProvider");
-            this.serviceProvider = serviceProvider;
             this.rootDirectory = rootDirectory ?? string.Empty;
         }
-
-        public IServiceProvider ServiceProvider { get { return serviceProvider; } }
-        public string RootDirectory { get { return rootDirectory; } set { rootDirectory = value ?? string.Empty; } }
 
         public virtual T Load<T>(string assetName)
         {
@@ -40,7 +33,5 @@ namespace Microsoft.Xna.Framework.Content
         }
 
         public virtual void Unload() { }
-
-        public void Dispose() { Unload(); }
     }
 }

@@ -11,26 +11,18 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework
 {
-    public enum PlayerIndex { One, Two, Three, Four }
+    public enum PlayerIndex { One }
 
     /// <summary>A snapshot of the timing values of one frame.</summary>
     public class GameTime
     {
-        private TimeSpan totalRealTime, elapsedRealTime, totalGameTime, elapsedGameTime;
-
-        public GameTime() { }
+        private TimeSpan elapsedGameTime;
 
         public GameTime(TimeSpan totalRealTime, TimeSpan elapsedRealTime, TimeSpan totalGameTime, TimeSpan elapsedGameTime)
         {
-            this.totalRealTime = totalRealTime;
-            this.elapsedRealTime = elapsedRealTime;
-            this.totalGameTime = totalGameTime;
             this.elapsedGameTime = elapsedGameTime;
         }
 
-        public TimeSpan TotalRealTime { get { return totalRealTime; } }
-        public TimeSpan ElapsedRealTime { get { return elapsedRealTime; } }
-        public TimeSpan TotalGameTime { get { return totalGameTime; } }
         public TimeSpan ElapsedGameTime { get { return elapsedGameTime; } }
     }
 
@@ -83,12 +75,6 @@ namespace Microsoft.Xna.Framework
         {
             while (Count > 0) RemoveItem(Count - 1);
         }
-
-        protected override void SetItem(int index, IGameComponent item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
-        }
     }
 
     /// <summary>A service container; the graphics device manager registers itself here.</summary>
@@ -97,7 +83,6 @@ namespace Microsoft.Xna.Framework
         private Dictionary<Type, object> services = new Dictionary<Type, object>();
 
         public void AddService(Type type, object provider) { services.Add(type, provider); }
-        public void RemoveService(Type type) { services.Remove(type); }
         public object GetService(Type type)
         {
             object o;
@@ -110,7 +95,6 @@ namespace Microsoft.Xna.Framework
     {
         private string title = string.Empty;
         public string Title { get { return title; } set { title = value ?? string.Empty; } }
-        public Rectangle ClientBounds { get { return new Rectangle(0, 0, GraphicsDevice.DefaultWidth, GraphicsDevice.DefaultHeight); } }
     }
 
     public interface IGraphicsDeviceService
@@ -134,12 +118,9 @@ namespace Microsoft.Xna.Framework
         }
 
         public GraphicsDevice GraphicsDevice { get { return device; } }
-        public bool IsFullScreen { get { return isFullScreen; } set { isFullScreen = value; } }
-        public int PreferredBackBufferWidth { get { return GraphicsDevice.DefaultWidth; } set { } }
-        public int PreferredBackBufferHeight { get { return GraphicsDevice.DefaultHeight; } set { } }
+        public bool IsFullScreen { get { return isFullScreen; } }
 
         public void ToggleFullScreen() { isFullScreen = !isFullScreen; }
-        public void ApplyChanges() { }
 
         internal void CreateDevice()
         {
@@ -154,59 +135,18 @@ namespace Microsoft.Xna.Framework
     }
 
     /// <summary>A component that is updated each frame.</summary>
-    public class GameComponent : IGameComponent, IUpdateable, IDisposable
+    public class GameComponent : IGameComponent, IUpdateable
     {
         private Game game;
-        private bool enabled = true;
-        private int updateOrder;
-
-        public event EventHandler EnabledChanged;
-        public event EventHandler UpdateOrderChanged;
-        public event EventHandler Disposed;
 
         public GameComponent(Game game) { this.game = game; }
 
         public Game Game { get { return game; } }
-
-        public bool Enabled
-        {
-            get { return enabled; }
-            set
-            {
-                if (enabled == value) return;
-                enabled = value;
-                if (EnabledChanged != null) EnabledChanged(this, EventArgs.Empty);
-            }
-        }
-
-        public int UpdateOrder
-        {
-            get { return updateOrder; }
-            set
-            {
-                if (updateOrder == value) return;
-                updateOrder = value;
-                if (UpdateOrderChanged != null) UpdateOrderChanged(this, EventArgs.Empty);
-            }
-        }
+        public bool Enabled { get { return true; } }
+        public int UpdateOrder { get { return 0; } }
 
         public virtual void Initialize() { }
         public virtual void Update(GameTime gameTime) { }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                if (game != null) game.Components.Remove(this);
-                if (Disposed != null) Disposed(this, EventArgs.Empty);
-            }
-        }
     }
 
     /// <summary>A component that is also drawn each frame.</summary>
@@ -214,9 +154,6 @@ namespace Microsoft.Xna.Framework
     {
         private bool visible = true;
         private int drawOrder;
-
-        public event EventHandler VisibleChanged;
-        public event EventHandler DrawOrderChanged;
 
         public DrawableGameComponent(Game game) : base(game) { }
 
@@ -230,37 +167,10 @@ namespace Microsoft.Xna.Framework
             }
         }
 
-        public bool Visible
-        {
-            get { return visible; }
-            set
-            {
-                if (visible == value) return;
-                visible = value;
-                if (VisibleChanged != null) VisibleChanged(this, EventArgs.Empty);
-            }
-        }
-
-        public int DrawOrder
-        {
-            get { return drawOrder; }
-            set
-            {
-                if (drawOrder == value) return;
-                drawOrder = value;
-                if (DrawOrderChanged != null) DrawOrderChanged(this, EventArgs.Empty);
-            }
-        }
-
-        public override void Initialize()
-        {
-            base.Initialize();
-            LoadGraphicsContent(true);
-        }
+        public bool Visible { get { return visible; } set { visible = value; } }
+        public int DrawOrder { get { return drawOrder; } set { drawOrder = value; } }
 
         public virtual void Draw(GameTime gameTime) { }
-        protected virtual void LoadGraphicsContent(bool loadAllContent) { }
-        protected virtual void UnloadGraphicsContent(bool unloadAllContent) { }
     }
 
     /// <summary>
@@ -288,10 +198,6 @@ namespace Microsoft.Xna.Framework
         public GameComponentCollection Components { get { return components; } }
         public GameServiceContainer Services { get { return services; } }
         public GameWindow Window { get { return window; } }
-        public bool IsMouseVisible { get; set; }
-        public bool IsFixedTimeStep { get { return true; } set { } }
-        public TimeSpan TargetElapsedTime { get { return frameTime; } set { } }
-        public bool IsActive { get { return true; } }
 
         private void ComponentAdded(object sender, GameComponentCollectionEventArgs e)
         {

@@ -7,52 +7,39 @@ using System.IO;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public enum ResourceUsage { None = 0, AutoGenerateMipMap = 1024, Dynamic = 512, Points = 64, WriteOnly = 8 }
+    public enum ResourceUsage { None = 0, Dynamic = 512 }
     public enum ResourceManagementMode { Automatic, Manual }
-    public enum SurfaceFormat { Unknown = -1, Color = 1, Bgr32 = 2, Bgra5551 = 3, Alpha8 = 15 }
-    public enum SpriteBlendMode { None, AlphaBlend, Additive }
-    public enum SpriteSortMode { Deferred, Immediate, Texture, BackToFront, FrontToBack }
-    public enum SaveStateMode { None, SaveState }
-    public enum SpriteEffects { None = 0, FlipHorizontally = 1, FlipVertically = 256 }
-    public enum PrimitiveType { PointList = 1, LineList = 2, LineStrip = 3, TriangleList = 4, TriangleStrip = 5, TriangleFan = 6 }
-    public enum VertexElementFormat { Single = 0, Vector2 = 1, Vector3 = 2, Vector4 = 3, Color = 4 }
+    public enum SurfaceFormat { Color = 1 }
+    public enum SpriteBlendMode { AlphaBlend = 1 }
+    public enum SpriteSortMode { Deferred }
+    public enum SaveStateMode { None }
+    public enum SpriteEffects { None = 0 }
+    public enum PrimitiveType { PointList = 1, LineList = 2, LineStrip = 3 }
+    public enum VertexElementFormat { Vector3 = 2, Color = 4 }
     public enum VertexElementMethod { Default = 0 }
-    public enum VertexElementUsage { Position = 0, Normal = 3, TextureCoordinate = 5, Color = 10 }
+    public enum VertexElementUsage { Position = 0, Color = 10 }
 
     /// <summary>A colour with byte channels, packed as in XNA.</summary>
     [Serializable]
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         private byte r, g, b, a;
 
         public Color(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public Color(byte r, byte g, byte b) : this(r, g, b, 255) { }
-        public Color(Vector3 color) : this(ToByte(color.X), ToByte(color.Y), ToByte(color.Z), 255) { }
 
-        private static byte ToByte(float f) { return (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f); }
-
-        public byte R { get { return r; } set { r = value; } }
-        public byte G { get { return g; } set { g = value; } }
-        public byte B { get { return b; } set { b = value; } }
-        public byte A { get { return a; } set { a = value; } }
+        public byte R { get { return r; } }
+        public byte G { get { return g; } }
+        public byte B { get { return b; } }
+        public byte A { get { return a; } }
 
         public Vector3 ToVector3() { return new Vector3(r / 255f, g / 255f, b / 255f); }
 
-        public static Color TransparentBlack { get { return new Color(0, 0, 0, 0); } }
         public static Color White { get { return new Color(255, 255, 255, 255); } }
-        public static Color Black { get { return new Color(0, 0, 0, 255); } }
         public static Color Red { get { return new Color(255, 0, 0, 255); } }
-        public static Color Green { get { return new Color(0, 128, 0, 255); } }
         public static Color Blue { get { return new Color(0, 0, 255, 255); } }
-        public static Color Yellow { get { return new Color(255, 255, 0, 255); } }
-        public static Color Gray { get { return new Color(128, 128, 128, 255); } }
         public static Color CornflowerBlue { get { return new Color(100, 149, 237, 255); } }
 
-        public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
-        public static bool operator !=(Color x, Color y) { return !(x == y); }
-        public bool Equals(Color other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Color && this == (Color)obj; }
-        public override int GetHashCode() { return (r << 24) | (g << 16) | (b << 8) | a; }
         public override string ToString() { return "{R:" + r + " G:" + g + " B:" + b + " A:" + a + "}"; }
     }
 
@@ -74,8 +61,7 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>Device state that the project sets.</summary>
     public class RenderState
     {
-        private float pointSize = 1.0f;
-        public float PointSize { get { return pointSize; } set { pointSize = value; } }
+        public float PointSize { set { } }
     }
 
     /// <summary>One vertex stream of the device.</summary>
@@ -118,7 +104,7 @@ namespace Microsoft.Xna.Framework.Graphics
         public Viewport Viewport { get { return viewport; } set { viewport = value; } }
         public RenderState RenderState { get { return renderState; } }
         public VertexStreamCollection Vertices { get { return vertices; } }
-        public VertexDeclaration VertexDeclaration { get { return vertexDeclaration; } set { vertexDeclaration = value; } }
+        public VertexDeclaration VertexDeclaration { set { vertexDeclaration = value; } }
 
         public void Clear(Color color) { StandIn.RecordClear(color); }
 
@@ -205,18 +191,14 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>Records sprites between Begin and End.</summary>
-    public class SpriteBatch : IDisposable
+    public class SpriteBatch
     {
-        private GraphicsDevice device;
         private bool inBeginEnd;
 
         public SpriteBatch(GraphicsDevice graphicsDevice)
         {
             if (graphicsDevice == null) throw new ArgumentNullException("graphicsDevice");
-            device = graphicsDevice;
         }
-
-        public GraphicsDevice GraphicsDevice { get { return device; } }
 
         public void Begin() { Begin(SpriteBlendMode.AlphaBlend); }
         public void Begin(SpriteBlendMode blendMode) { Begin(blendMode, SpriteSortMode.Deferred, SaveStateMode.None); }
@@ -266,28 +248,12 @@ namespace Microsoft.Xna.Framework.Graphics
             if (texture == null) throw new ArgumentNullException("texture");
             if (!inBeginEnd) throw new InvalidOperationException("Begin must be called before Draw.");
         }
-
-        public void Dispose() { }
     }
 
     /// <summary>Describes one element of a vertex.</summary>
     public struct VertexElement
     {
-        public short Stream, Offset;
-        public VertexElementFormat VertexElementFormat;
-        public VertexElementMethod VertexElementMethod;
-        public VertexElementUsage VertexElementUsage;
-        public byte UsageIndex;
-
-        public VertexElement(short stream, short offset, VertexElementFormat elementFormat, VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex)
-        {
-            Stream = stream;
-            Offset = offset;
-            VertexElementFormat = elementFormat;
-            VertexElementMethod = elementMethod;
-            VertexElementUsage = elementUsage;
-            UsageIndex = usageIndex;
-        }
+        public VertexElement(short stream, short offset, VertexElementFormat elementFormat, VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex) { }
     }
 
     public class VertexDeclaration : GraphicsResource
@@ -301,14 +267,7 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>A vertex with a position and a colour.</summary>
     public struct VertexPositionColor
     {
-        public Vector3 Position;
-        public Color Color;
-
-        public VertexPositionColor(Vector3 position, Color color)
-        {
-            Position = position;
-            Color = color;
-        }
+        public VertexPositionColor(Vector3 position, Color color) { }
 
         public const int SizeInBytes = 16;
 
@@ -322,15 +281,7 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>A vertex with a position, a normal and a texture coordinate.</summary>
     public struct VertexPositionNormalTexture
     {
-        public Vector3 Position, Normal;
-        public Vector2 TextureCoordinate;
-
-        public VertexPositionNormalTexture(Vector3 position, Vector3 normal, Vector2 textureCoordinate)
-        {
-            Position = position;
-            Normal = normal;
-            TextureCoordinate = textureCoordinate;
-        }
+        public VertexPositionNormalTexture(Vector3 position, Vector3 normal, Vector2 textureCoordinate) { }
 
         public const int SizeInBytes = 32;
     }
@@ -349,17 +300,13 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class EffectPool : IDisposable
-    {
-        public void Dispose() { }
-    }
+    public class EffectPool { }
 
     /// <summary>A pass of an effect; Begin and End must pair inside the effect's Begin and End.</summary>
     public class EffectPass
     {
         private Effect effect;
         internal EffectPass(Effect effect) { this.effect = effect; }
-        public string Name { get { return "Pass0"; } }
         public void Begin()
         {
             if (!effect.begun) throw new InvalidOperationException("Effect.Begin must be called before EffectPass.Begin.");
@@ -371,8 +318,6 @@ namespace Microsoft.Xna.Framework.Graphics
     {
         private List<EffectPass> passes = new List<EffectPass>();
         internal EffectPassCollection(EffectPass pass) { passes.Add(pass); }
-        public int Count { get { return passes.Count; } }
-        public EffectPass this[int index] { get { return passes[index]; } }
         public IEnumerator<EffectPass> GetEnumerator() { return passes.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return passes.GetEnumerator(); }
     }
@@ -397,7 +342,6 @@ namespace Microsoft.Xna.Framework.Graphics
             technique = new EffectTechnique(this);
         }
 
-        public GraphicsDevice GraphicsDevice { get { return device; } }
         public EffectTechnique CurrentTechnique { get { return technique; } }
 
         public virtual void Begin()
@@ -413,21 +357,21 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    /// <summary>The basic effect: its matrices and colours are kept and recorded with each draw.</summary>
+    /// <summary>The basic effect: its world matrix and colour are kept and recorded with each draw.</summary>
     public class BasicEffect : Effect
     {
-        private Matrix world = Matrix.Identity, view = Matrix.Identity, projection = Matrix.Identity;
+        private Matrix world = Matrix.Identity;
         private Vector3 diffuseColor = Vector3.One;
         private float alpha = 1.0f;
 
         public BasicEffect(GraphicsDevice device, EffectPool effectPool) : base(device) { }
 
         public Matrix World { get { return world; } set { world = value; } }
-        public Matrix View { get { return view; } set { view = value; } }
-        public Matrix Projection { get { return projection; } set { projection = value; } }
         public Vector3 DiffuseColor { get { return diffuseColor; } set { diffuseColor = value; } }
         public float Alpha { get { return alpha; } set { alpha = value; } }
-        public bool VertexColorEnabled { get; set; }
-        public bool TextureEnabled { get; set; }
+        public Matrix View { set { } }
+        public Matrix Projection { set { } }
+        public bool VertexColorEnabled { set { } }
+        public bool TextureEnabled { set { } }
     }
 }

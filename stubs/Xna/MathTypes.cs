@@ -12,48 +12,28 @@ namespace Microsoft.Xna.Framework
         public float X, Y;
 
         public Vector2(float x, float y) { X = x; Y = y; }
-        public Vector2(float value) { X = value; Y = value; }
 
         public static Vector2 Zero { get { return new Vector2(0, 0); } }
-        public static Vector2 One { get { return new Vector2(1, 1); } }
-        public static Vector2 UnitX { get { return new Vector2(1, 0); } }
-        public static Vector2 UnitY { get { return new Vector2(0, 1); } }
 
         internal Num.Vector2 N { get { return new Num.Vector2(X, Y); } }
         internal static Vector2 From(Num.Vector2 v) { return new Vector2(v.X, v.Y); }
 
-        public float Length() { return N.Length(); }
-        public float LengthSquared() { return N.LengthSquared(); }
-        public void Normalize() { this = From(Num.Vector2.Normalize(N)); }
-        public static Vector2 Normalize(Vector2 v) { return From(Num.Vector2.Normalize(v.N)); }
-        public static float Distance(Vector2 a, Vector2 b) { return Num.Vector2.Distance(a.N, b.N); }
-        public static float Dot(Vector2 a, Vector2 b) { return Num.Vector2.Dot(a.N, b.N); }
-
         public static Vector2 operator +(Vector2 a, Vector2 b) { return From(a.N + b.N); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return From(a.N - b.N); }
-        public static Vector2 operator -(Vector2 a) { return From(-a.N); }
-        public static Vector2 operator *(Vector2 a, Vector2 b) { return From(a.N * b.N); }
-        public static Vector2 operator *(Vector2 a, float s) { return From(a.N * s); }
-        public static Vector2 operator *(float s, Vector2 a) { return From(a.N * s); }
-        public static Vector2 operator /(Vector2 a, float s) { return From(a.N / s); }
         public static bool operator ==(Vector2 a, Vector2 b) { return a.X == b.X && a.Y == b.Y; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 
         public bool Equals(Vector2 other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Vector2 && this == (Vector2)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
         public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
     }
 
     /// <summary>A three-component vector.</summary>
     [Serializable]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float X, Y, Z;
 
         public Vector3(float x, float y, float z) { X = x; Y = y; Z = z; }
-        public Vector3(float value) { X = value; Y = value; Z = value; }
-        public Vector3(Vector2 value, float z) { X = value.X; Y = value.Y; Z = z; }
 
         public static Vector3 Zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 One { get { return new Vector3(1, 1, 1); } }
@@ -61,22 +41,14 @@ namespace Microsoft.Xna.Framework
         public static Vector3 UnitY { get { return new Vector3(0, 1, 0); } }
         public static Vector3 UnitZ { get { return new Vector3(0, 0, 1); } }
         public static Vector3 Up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 Down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 Right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 Left { get { return new Vector3(-1, 0, 0); } }
-        public static Vector3 Forward { get { return new Vector3(0, 0, -1); } }
         public static Vector3 Backward { get { return new Vector3(0, 0, 1); } }
 
         internal Num.Vector3 N { get { return new Num.Vector3(X, Y, Z); } }
         internal static Vector3 From(Num.Vector3 v) { return new Vector3(v.X, v.Y, v.Z); }
 
-        public float Length() { return N.Length(); }
-        public float LengthSquared() { return N.LengthSquared(); }
         public void Normalize() { this = From(Num.Vector3.Normalize(N)); }
-        public static Vector3 Normalize(Vector3 v) { return From(Num.Vector3.Normalize(v.N)); }
         public static float Distance(Vector3 a, Vector3 b) { return Num.Vector3.Distance(a.N, b.N); }
-        public static float Dot(Vector3 a, Vector3 b) { return Num.Vector3.Dot(a.N, b.N); }
-        public static Vector3 Cross(Vector3 a, Vector3 b) { return From(Num.Vector3.Cross(a.N, b.N)); }
         public static void Cross(ref Vector3 a, ref Vector3 b, out Vector3 result) { result = From(Num.Vector3.Cross(a.N, b.N)); }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return From(a.N + b.N); }
@@ -84,15 +56,6 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator -(Vector3 a) { return From(-a.N); }
         public static Vector3 operator *(Vector3 a, Vector3 b) { return From(a.N * b.N); }
         public static Vector3 operator *(Vector3 a, float s) { return From(a.N * s); }
-        public static Vector3 operator *(float s, Vector3 a) { return From(a.N * s); }
-        public static Vector3 operator /(Vector3 a, float s) { return From(a.N / s); }
-        public static bool operator ==(Vector3 a, Vector3 b) { return a.X == b.X && a.Y == b.Y && a.Z == b.Z; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-        public bool Equals(Vector3 other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Vector3 && this == (Vector3)obj; }
-        public override int GetHashCode() { return N.GetHashCode(); }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + " Z:" + Z + "}"; }
     }
 
     /// <summary>A rotation quaternion.</summary>
@@ -102,8 +65,6 @@ namespace Microsoft.Xna.Framework
         public float X, Y, Z, W;
 
         public Quaternion(float x, float y, float z, float w) { X = x; Y = y; Z = z; W = w; }
-
-        public static Quaternion Identity { get { return new Quaternion(0, 0, 0, 1); } }
 
         public static Quaternion CreateFromAxisAngle(Vector3 axis, float angle)
         {
@@ -138,8 +99,6 @@ namespace Microsoft.Xna.Framework
         public static Matrix CreateTranslation(Vector3 position) { return From(Num.Matrix4x4.CreateTranslation(position.N)); }
         public static Matrix CreateTranslation(float x, float y, float z) { return From(Num.Matrix4x4.CreateTranslation(x, y, z)); }
         public static Matrix CreateScale(float x, float y, float z) { return From(Num.Matrix4x4.CreateScale(x, y, z)); }
-        public static Matrix CreateScale(float scale) { return From(Num.Matrix4x4.CreateScale(scale)); }
-        public static Matrix CreateScale(Vector3 scales) { return From(Num.Matrix4x4.CreateScale(scales.N)); }
         public static Matrix CreateLookAt(Vector3 cameraPosition, Vector3 cameraTarget, Vector3 cameraUpVector)
         {
             return From(Num.Matrix4x4.CreateLookAt(cameraPosition.N, cameraTarget.N, cameraUpVector.N));
@@ -154,23 +113,12 @@ namespace Microsoft.Xna.Framework
         }
 
         public static Matrix operator *(Matrix a, Matrix b) { return From(a.N * b.N); }
-
-        public override string ToString()
-        {
-            return "{" + M11 + " " + M12 + " " + M13 + " " + M14 + " | " + M21 + " " + M22 + " " + M23 + " " + M24 + " | "
-                + M31 + " " + M32 + " " + M33 + " " + M34 + " | " + M41 + " " + M42 + " " + M43 + " " + M44 + "}";
-        }
     }
 
     /// <summary>Common math helpers.</summary>
     public static class MathHelper
     {
-        public const float Pi = (float)Math.PI;
-        public const float PiOver2 = (float)(Math.PI / 2.0);
-        public const float TwoPi = (float)(Math.PI * 2.0);
-
         public static float ToRadians(float degrees) { return (float)(degrees * Math.PI / 180.0); }
-        public static float ToDegrees(float radians) { return (float)(radians * 180.0 / Math.PI); }
     }
 
     /// <summary>An integer point.</summary>
@@ -178,11 +126,6 @@ namespace Microsoft.Xna.Framework
     public struct Point
     {
         public int X, Y;
-
-        public Point(int x, int y) { X = x; Y = y; }
-
-        public static Point Zero { get { return new Point(0, 0); } }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
     }
 
     /// <summary>An integer rectangle.</summary>
@@ -198,7 +141,6 @@ namespace Microsoft.Xna.Framework
         public int Right { get { return X + Width; } }
         public int Top { get { return Y; } }
         public int Bottom { get { return Y + Height; } }
-        public Point Location { get { return new Point(X, Y); } set { X = value.X; Y = value.Y; } }
 
         /// <summary>Grows the rectangle by the amounts on each side (shrinks it for negative amounts).</summary>
         public void Inflate(int horizontalAmount, int verticalAmount)
@@ -209,14 +151,9 @@ namespace Microsoft.Xna.Framework
             Height += verticalAmount * 2;
         }
 
-        public bool Contains(int x, int y) { return x >= X && x < X + Width && y >= Y && y < Y + Height; }
-        public bool Contains(Point p) { return Contains(p.X, p.Y); }
-
         public static bool operator ==(Rectangle a, Rectangle b) { return a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height; }
         public static bool operator !=(Rectangle a, Rectangle b) { return !(a == b); }
         public bool Equals(Rectangle other) { return this == other; }
-        public override bool Equals(object obj) { return obj is Rectangle && this == (Rectangle)obj; }
-        public override int GetHashCode() { return HashCode.Combine(X, Y, Width, Height); }
         public override string ToString() { return "{X:" + X + " Y:" + Y + " Width:" + Width + " Height:" + Height + "}"; }
     }
 }
