@@ -108,6 +108,7 @@ namespace BasicEditor
         {
             // Allocates a new array, so every existing block is lost and all cells become null.
             blocks = new Block[mapWidth, mapHeight];
+            needsToBeInit = false;
         }
 
         /// <summary>
@@ -129,10 +130,10 @@ namespace BasicEditor
         /// <param name="value"></param>
         public void SetBlock(int x, int y, Block value)
         {
-            if (x < 0 || x > mapWidth - 1)
+            if (x < 0 || x > mapWidth - 1 || x > blocks.GetUpperBound(0))
                 return;
 
-            if (y < 0 || y > mapHeight - 1)
+            if (y < 0 || y > mapHeight - 1 || y > blocks.GetUpperBound(1))
                 return;
 
             blocks[x, y] = value;

@@ -214,6 +214,8 @@ namespace Microsoft.Xna.Framework.Graphics
             inBeginEnd = false;
         }
 
+        public void Dispose() { }
+
         public void Draw(Texture2D texture, Vector2 position, Color color)
         {
             Draw(texture, position, null, color);
@@ -355,6 +357,9 @@ namespace Microsoft.Xna.Framework.Graphics
             begun = false;
             device.activeEffect = null;
         }
+
+        /// <summary>The effect's current values are recorded with each draw, so there is nothing to commit.</summary>
+        public void CommitChanges() { }
     }
 
     /// <summary>The basic effect: its world matrix and colour are kept and recorded with each draw.</summary>

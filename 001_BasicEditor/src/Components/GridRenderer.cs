@@ -181,9 +181,10 @@ namespace BasicEditor.Components
             }
 
             vb.SetData<VertexPositionColor>(verts);
-            // The draw count follows the current array length, not the buffer capacity, so a
-            // buffer left over from a larger grid is not overrun.
-            vertCount = verts.Length;
+            // The draw count follows the vertices filled, not the array length or the buffer
+            // capacity, so neither spare default vertices nor a buffer left over from a larger
+            // grid are drawn.
+            vertCount = ndx;
            
         }
         public override void Draw(GameTime gameTime)

@@ -247,6 +247,7 @@ namespace BasicEditor.Components
                     // Removing the loader means Done runs once, and the loaded map stays on the
                     // editor's CurrentMap.
                     editor.Components.Remove(this);
+                    sb.Dispose();
 
                     RectangleRenderer worldborder = new RectangleRenderer(editor);
                     // World size in pixels: 20 blocks of 16 gives 320.

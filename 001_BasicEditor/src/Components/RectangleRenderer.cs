@@ -144,6 +144,8 @@ namespace BasicEditor.Components
                     // Alpha comes from the colour's A byte, where 255 is fully opaque.
                     fx.DiffuseColor = info.color.ToVector3();
                     fx.Alpha = info.color.A / 255f;
+                    // Values set after pass.Begin reach the device only when committed.
+                    fx.CommitChanges();
 
                     // Four line primitives from a strip use all five vertices.
                     device.DrawPrimitives(PrimitiveType.LineStrip, 0, 4);
