@@ -29,6 +29,33 @@ namespace xFrippery.Tests
             Assert.Null(xna.FindControl("deep", false, true));
         }
 
+        private class Button : F.Control { }
+
+        private class XButton : X.Control { }
+
+        [Fact]
+        public void FindControlOfAType_SkipsControlsOfOtherTypes()
+        {
+            // After the layout's plain controls, a button holding a plain control and then a button.
+            F.ControlCollection all = new F.ControlCollection();
+            all.AddRange(Layout.LoadF());
+            Button outer = new Button { Name = "outer" }, inner = new Button { Name = "inner" };
+            outer.Children.Add(new F.Control { Name = "plain" });
+            outer.Children.Add(inner);
+            all.Add(outer);
+            Assert.Same(inner, all.FindControl<Button>("inner", true, false));
+            Assert.Null(all.FindControl<Button>("plain", true, false));
+
+            X.ControlCollection xna = new X.ControlCollection();
+            xna.AddRange(Layout.LoadX());
+            XButton xouter = new XButton { Name = "outer" }, xinner = new XButton { Name = "inner" };
+            xouter.Children.Add(new X.Control { Name = "plain" });
+            xouter.Children.Add(xinner);
+            xna.Add(xouter);
+            Assert.Same(xinner, xna.FindControl<XButton>("inner", true, false));
+            Assert.Null(xna.FindControl<XButton>("plain", true, false));
+        }
+
         [Fact]
         public void MoveToFrontAndBack_ReorderTheParentsChildren()
         {

@@ -8,8 +8,9 @@ namespace xFrippery.Tests
 {
     public class EngineTests
     {
-        // Screen points: inside "Ok", on "panel" beside "deep", and on the unnamed strip over "bar".
-        private static readonly Vector2 OnOk = new Vector2(255, 115), OnPanel = new Vector2(150, 90), OnStrip = new Vector2(10, 10);
+        // Screen points: inside "Ok", on "panel" beside "deep", on the unnamed strip over "bar", and on no control.
+        private static readonly Vector2 OnOk = new Vector2(255, 115), OnPanel = new Vector2(150, 90), OnStrip = new Vector2(10, 10),
+            Nowhere = new Vector2(500, 400);
 
         [Fact]
         public void Engine_ClicksOnlyWhenPressAndReleaseHitTheSameNamedVisibleControl()
@@ -30,6 +31,9 @@ namespace xFrippery.Tests
             gui.DoMouseDown("mouse", F.MouseButtons.Left, OnOk);
             gui.DoMouseUp("mouse", F.MouseButtons.Left, OnPanel);
             gui.DoMouseUp("mouse", F.MouseButtons.Right, OnOk);
+            // A press on no control forgets the press on "Ok" before it.
+            gui.DoMouseDown("mouse", F.MouseButtons.Left, Nowhere);
+            gui.DoMouseUp("mouse", F.MouseButtons.Left, OnOk);
             Assert.Equal(new[] { "Ok down Left {X:255 Y:115}", "Ok click by mouse", "Ok down Left {X:255 Y:115}" }, log);
 
             // The unnamed strip and then a hidden named one are passed over for "bar" below.
@@ -67,8 +71,10 @@ namespace xFrippery.Tests
             gui.DoMouseUp("mouse", X.MouseButtons.Right, OnPanel);
             gui.DoMouseUp("mouse", X.MouseButtons.Right, OnOk);
             gui.DoMouseUp("mouse", X.MouseButtons.Right, OnStrip);
+            gui.DoMouseDown("mouse", X.MouseButtons.Right, Nowhere);
+            gui.DoMouseUp("mouse", X.MouseButtons.Right, OnOk);
             Assert.Equal(new[] { "Ok down Right", "panel move {X:150 Y:90}", "panel up Right", "Ok up Right",
-                "Ok click mouse Right {X:255 Y:115}", "bar up Right" }, log);
+                "Ok click mouse Right {X:255 Y:115}", "bar up Right", "Ok up Right" }, log);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -54,9 +55,8 @@ namespace xFrippery
 		public T FindControl<T>(string Name, bool SearchChildren, bool ignoreCase)
 			where T : IControl
 		{
-			// Each element is cast to T, so a control of another type in the list throws
-			// InvalidCastException.
-			foreach (T c in this)
+			// Controls of another type in the list are skipped, with their subtrees.
+			foreach (T c in this.OfType<T>())
 			{
 				T cResult = Helpers.FindControl<T>(c, Name, SearchChildren, ignoreCase);
 				if (cResult != null)

@@ -94,11 +94,17 @@ namespace xFrippery
                 return null;
             }
 
-            // If parsing throws, Close is skipped and the file stays open until the reader is
-            // finalized.
+            // The reader is closed whether or not parsing throws.
             StreamReader objReader = new StreamReader(filename);
-            List<T> objControls = FromStream<T>(objReader.BaseStream);
-            objReader.Close();
+            List<T> objControls;
+            try
+            {
+                objControls = FromStream<T>(objReader.BaseStream);
+            }
+            finally
+            {
+                objReader.Close();
+            }
             objReader = null;
             return objControls;
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -44,9 +45,9 @@ namespace xFrippery
             }
             else
             {
-                foreach (IControl c1 in Ctrl.Children)
+                foreach (IControl c1 in Ctrl.Children.OfType<T>())
                 {
-                    // Every child must be a T, or the cast throws.
+                    // A child of another type than T is skipped, with its subtree.
                     T c = (T)c1;
                     if (string.Compare(c.Name, Name, ignoreCase) == 0)
                         return c;

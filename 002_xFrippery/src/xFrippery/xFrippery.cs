@@ -25,12 +25,14 @@ namespace xFrippery
         /// Finds the first top-level control whose hit test returns a visible, named control,
         /// records the button and that control's name for the later click check, and stops there.
         /// Unnamed or hidden hits are skipped and the search moves on to the next top-level
-        /// control.
+        /// control. A press that reaches no named control clears the earlier record.
         /// </summary>
         public void DoMouseDown(object sender, MouseButtons b, Vector2 pos)
         {
             IControl theControl;
             Vector2 p;
+            mobjMouseButtonDown = MouseButtons.None;
+            mobjMouseButtonDownOnControlID = string.Empty;
             foreach (Control c in mobjControls)
             {
                 theControl = c.GetControlFromPoint(pos.X, pos.Y);
@@ -66,8 +68,8 @@ namespace xFrippery
 
         /// <summary>
         /// A click is raised only when the release lands on a control with the same name and the
-        /// same button value that the last press recorded. The recorded press is never cleared
-        /// here, so a later release over that control can click again.
+        /// same button value that the last press recorded. The recorded press is not cleared
+        /// here, so a later release over that control, with no press between, can click again.
         /// </summary>
         public void DoMouseUp(object sender, MouseButtons b, Vector2 pos)
         {
@@ -94,8 +96,8 @@ namespace xFrippery
         protected internal ControlCollection mobjControls = new ControlCollection();
 
         /// <summary>
-        /// Holds the button of the last press that reached a named control, or None before any
-        /// press.
+        /// Holds the button of the last press when it reached a named control, or None before any
+        /// press and after a press that reached none.
         /// </summary>
         private MouseButtons mobjMouseButtonDown = MouseButtons.None;
         private string mobjMouseButtonDownOnControlID = string.Empty;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 
 namespace xFripperyXNA
@@ -49,7 +50,7 @@ namespace xFripperyXNA
         public T FindControl<T>(string Name, bool SearchChildren, bool ignoreCase) where T : IControl
         {
             T ctrl;
-            foreach (IControl ctrl2 in this)
+            foreach (IControl ctrl2 in this.OfType<T>())
             {
                 ctrl = (T)ctrl2;
                 T ctrl3 = Helpers.FindControl<T>(ctrl, Name, SearchChildren, ignoreCase);

@@ -73,9 +73,16 @@ namespace xFripperyXNA
 
             StreamReader reader = new StreamReader(filename);
             // The stream is read to the end before Close, so the controls are already built once
-            // the file is released.
-            List<T> controls = FromStream<T>(reader.BaseStream);
-            reader.Close();
+            // the file is released; a parse error closes it too.
+            List<T> controls;
+            try
+            {
+                controls = FromStream<T>(reader.BaseStream);
+            }
+            finally
+            {
+                reader.Close();
+            }
             reader = null;
             return controls;
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 
 namespace xFripperyXNA
@@ -35,7 +36,7 @@ namespace xFripperyXNA
         }
 
         /// <summary>
-        /// Every child is cast to T, so all descendants that get visited must be of type T.
+        /// Children of another type than T are skipped, with their subtrees.
         /// </summary>
         public static T FindControl<T>(T Ctrl, string Name, bool SearchChildren, bool ignoreCase) where T : IControl
         {
@@ -46,7 +47,7 @@ namespace xFripperyXNA
 
             T ctrl2;
             T ctrl;
-            foreach (IControl ctrl3 in Ctrl.Children)
+            foreach (IControl ctrl3 in Ctrl.Children.OfType<T>())
             {
                 ctrl2 = (T)ctrl3;
                 if (string.Compare(ctrl2.Name, Name, ignoreCase) == 0)

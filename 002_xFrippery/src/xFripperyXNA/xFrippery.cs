@@ -21,11 +21,13 @@ namespace xFripperyXNA
 
         /// <summary>
         /// Remembers which button went down and on which control's name, so DoMouseUp can decide
-        /// whether to raise a click.
+        /// whether to raise a click. A press that reaches no named control forgets the earlier one.
         /// </summary>
         public void DoMouseDown(object sender, MouseButtons b, Vector2 pos)
         {
             IControl c;
+            mouseButtonDown = MouseButtons.None;
+            mouseButtonDownOnControlName = string.Empty;
             // Top-level controls are checked in list order and the loop stops at the first hit, so
             // an earlier entry receives the event when controls overlap.
             foreach (Control ctrl in controls)
