@@ -246,22 +246,26 @@ namespace Zider
 
         public void Pitch(float degrees)
         {
-            // The axis is the orientation vector scaled per component.
-            Vector3 axis = orientation * Vector3.UnitX;
+            // The axes are the camera's own: X points right, across the line of sight and the up
+            // vector; Y is the up vector (orientation); Z points back along the line of sight.
+            Vector3 axis, sight = direction - position;
+            Vector3.Cross(ref sight, ref orientation, out axis);
+            axis.Normalize();
             Rotate(axis, degrees);
             InvalidateView();
         }
 
         public void Yaw(float degrees)
         {
-            Vector3 axis = orientation * Vector3.UnitY;
+            Vector3 axis = orientation;
             Rotate(axis, degrees);
             InvalidateView();
         }
 
         public void Roll(float degrees)
         {
-            Vector3 axis = orientation * Vector3.UnitZ;
+            Vector3 axis = position - direction;
+            axis.Normalize();
             Rotate(axis, degrees);
             InvalidateView();
         }

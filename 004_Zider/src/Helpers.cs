@@ -255,8 +255,10 @@ namespace Zider
                 // A relative script path is resolved against the folder of the source file.
                 if (!System.IO.Path.IsPathRooted(file))
                 {
+                    // With no source file there is no folder, and the path stays relative to the
+                    // current directory.
                     string sourcedirectory = System.IO.Path.GetDirectoryName(sourceFile);
-                    file = System.IO.Path.Combine(sourcedirectory, file);
+                    file = System.IO.Path.Combine(sourcedirectory ?? string.Empty, file);
                     file = System.IO.Path.GetFullPath(file);
                 }
                 items = System.IO.File.ReadAllLines(file);
@@ -323,8 +325,9 @@ namespace Zider
         }
 
         /// <summary>
-        /// Returns the text between the first opening tag and the next "&lt;". For example,
-        /// "&lt;a&gt;5&lt;/a&gt;" with e "a" gives "5". There is no closing tag check.
+        /// Returns the text between the first opening tag and the next "&lt;", or the end of the
+        /// data. For example, "&lt;a&gt;5&lt;/a&gt;" with e "a" gives "5". There is no closing tag
+        /// check.
         /// </summary>
         public static string ExtractData(string data, string e)
         {
@@ -332,7 +335,7 @@ namespace Zider
             if (data.IndexOf(s) != -1)
             {
                 data = data.Substring(data.IndexOf(s) + s.Length);
-                data = data.Substring(0, data.IndexOf("<"));
+                data = data.Substring(0, data.IndexOf("<") != -1 ? data.IndexOf("<") : data.Length);
                 return data;
             }
             else
@@ -348,8 +351,9 @@ namespace Zider
             {
                 data = data.Substring(data.IndexOf(s) + s.Length);
                 // For example, "<img src=\"x\" w=\"4\"/>" with e "img" gives src = x and w = 4.
-                // Parsing stops at the first key without a quoted value.
-                data = data.Substring(0, data.IndexOf(">")).Trim();
+                // Parsing stops at the first key without a quoted value. With no ">", the rest of
+                // the data is read.
+                data = data.Substring(0, data.IndexOf(">") != -1 ? data.IndexOf(">") : data.Length).Trim();
                 if (data.EndsWith("/")) data = data.Remove(data.Length - 1).Trim();
                 while (data.Trim() != string.Empty)
                 {

@@ -283,7 +283,7 @@ namespace Zider
             font = content.Load<BitmapFont>(Resources.DefaultFont);
 
             // The command-line arguments become an absolute path, which the GameLoader component
-            // then loads.
+            // then loads. With no arguments the name is empty, and the loader loads no game file.
             fileName = GetArgs();
             Components.Add(new Zider.Components.GameLoader(this, fileName));
 
@@ -337,7 +337,9 @@ namespace Zider
             string[] args = Environment.GetCommandLineArgs();
             // Every argument after the executable name is joined back together with spaces. This
             // restores a path that contains spaces even when the shell split it. For example, "my"
-            // and "game.zg" become "my game.zg", resolved against the current directory.
+            // and "game.zg" become "my game.zg", resolved against the current directory. With no
+            // argument there is no game file, and the name stays empty.
+            if (args.Length < 2) return string.Empty;
             return Path.GetFullPath(string.Join(" ", args, 1, args.Length - 1));
         }
 
@@ -349,7 +351,8 @@ namespace Zider
                 // The settings can point the pointer and the no-texture image at files instead.
                 Assembly myAssembly = Assembly.GetExecutingAssembly();
                 string res = "Zider.Resources.Dialog.png";
-                Texture2D tex = Texture2D.FromFile(GraphicsDevice, myAssembly.GetManifestResourceStream(res));
+                Texture2D tex;
+                using (Stream s = myAssembly.GetManifestResourceStream(res)) tex = Texture2D.FromFile(GraphicsDevice, s);
                 guiTextures.Add(dialogTexture, new TextureInfo(tex));
 
                 Zider.Properties.Settings settings = Zider.Properties.Settings.Default;
@@ -366,7 +369,7 @@ namespace Zider
                 else
                 {
                     res = "Zider.Resources.HandPointer.png";
-                    tex = Texture2D.FromFile(GraphicsDevice, myAssembly.GetManifestResourceStream(res));
+                    using (Stream s = myAssembly.GetManifestResourceStream(res)) tex = Texture2D.FromFile(GraphicsDevice, s);
                     guiTextures.Add(pointerName, new TextureInfo(tex));
                 }
                 
@@ -387,7 +390,7 @@ namespace Zider
                 else
                 {
                     res = "Zider.Resources.NoTexture.png";
-                    tex = Texture2D.FromFile(GraphicsDevice, myAssembly.GetManifestResourceStream(res));
+                    using (Stream s = myAssembly.GetManifestResourceStream(res)) tex = Texture2D.FromFile(GraphicsDevice, s);
                     guiTextures.Add(Resources.NoTexture, new TextureInfo(tex));
                 }
 
@@ -403,6 +406,11 @@ namespace Zider
                 whiteTex.SetData(whiteBytes);
 
                 guiTextures.Add(Resources.WhiteTexture, new TextureInfo(whiteTex));
+
+                // A full unload releases the fonts with the content manager, so they are loaded
+                // again here; the console's font once the console exists.
+                font = content.Load<BitmapFont>(Resources.DefaultFont);
+                if (console != null) console.Font = content.Load<BitmapFont>(Resources.ConsoleFont);
             }
         }
 

@@ -27,6 +27,17 @@ namespace Zider.Tests
         }
 
         [Fact]
+        public void StartsWithoutAGameFile()
+        {
+            Host h = Run(null, Open + Cmd("loadmap a.map") + "wait 10 / screen", ("a.map", Map(4, 3, 32, Block(1, 2, 0, 0))));
+            Assert.Equal(0, h.Code);
+            string s = h.Screens.Single();
+            Assert.Contains("text \"Initializing components...\"", s);
+            Assert.DoesNotContain("Loading file g.zg", s);
+            Assert.Contains("sprite tiles.png dest 32,64,32,32 ", s);
+        }
+
+        [Fact]
         public void ConsoleOpensRunsTypedCommandAndCloses()
         {
             string[] s = Run("", "wait 25 / screen / keys OemTilde / wait 15 / " + Cmd("echo hi") + "wait 1 / screen / keys OemTilde / wait 15 / screen").Screens;

@@ -23,20 +23,27 @@ namespace Zider.Tests
         /// <summary>Input lines are separated by " / ".</summary>
         public static Host Run(string script, string input, params (string Name, string Text)[] files)
         {
+            return Run(script, input, null, files);
+        }
+
+        /// <summary>As Run, in the culture named by lang (LC_ALL) when it is not null; a null script passes no game file.</summary>
+        public static Host Run(string script, string input, string lang, params (string Name, string Text)[] files)
+        {
             Host h = new Host { Dir = Directory.CreateTempSubdirectory("zider").FullName };
             string root = AppContext.BaseDirectory;
             while (!System.IO.File.Exists(Path.Combine(root, "examples", "tiles.png")))
                 root = Path.GetDirectoryName(root.TrimEnd('/', '\\'));
             System.IO.File.Copy(Path.Combine(root, "examples", "tiles.png"), Path.Combine(h.Dir, "tiles.png"));
             System.IO.File.WriteAllText(Path.Combine(h.Dir, "g.zg"), "<game><title>Zider Test</title><description>A test game.</description><script>"
-                + script.Replace(" / ", "\n") + "</script></game>");
+                + script?.Replace(" / ", "\n") + "</script></game>");
             foreach ((string name, string text) in files)
                 System.IO.File.WriteAllText(Path.Combine(h.Dir, name), text);
 
             ProcessStartInfo psi = new ProcessStartInfo("dotnet") { WorkingDirectory = h.Dir,
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Zider.dll"));
-            psi.ArgumentList.Add("g.zg");
+            if (script != null) psi.ArgumentList.Add("g.zg");
+            if (lang != null) psi.Environment["LC_ALL"] = lang;
             using (Process p = Process.Start(psi))
             {
                 var stdout = p.StandardOutput.ReadToEndAsync();

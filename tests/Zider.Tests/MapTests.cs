@@ -15,18 +15,19 @@ namespace Zider.Tests
         [Fact]
         public void LoadmapReplacesTheMapOrReportsAMissingFile()
         {
-            string s = Run("loadmap a.map", "wait 25 / keys OemTilde / wait 15 / " + Cmd("loadmap b.map") + "wait 10 / " + Cmd("loadmap c.map") + "screen",
+            string s = Run("loadmap a.map", "wait 25 / keys OemTilde / wait 15 / " + Cmd("loadmap b.map") + "wait 10 / " + Cmd("loadmap c.map") + Cmd("loadmap") + "screen",
                 A, ("b.map", Map(5, 2, 16, Block(3, 1, 32, 0)))).Screens.Single();
             Assert.Contains("primitives LineStrip 4 world 80 0 0 0 0 32 ", s);
             Assert.Contains("sprite tiles.png dest 48,16,16,16 source 32,0,32,32 ", s);
             Assert.DoesNotContain("dest 32,64,32,32", s);
             Assert.Contains("text \"The file does not exist.\"", s);
+            Assert.Contains("text \"The path contains invalid characters.\"", s); // loadmap with no file name
         }
 
         [Fact]
         public void SavemapWritesTheMapThatLoadmapReadsBack()
         {
-            Host h = Run("loadmap a.map", "wait 25 / keys OemTilde / wait 15 / " + Cmd("savemap s") + Cmd("savemap x/s") + Cmd("loadmap s") + "wait 10 / screen", A);
+            Host h = Run("loadmap a.map", "wait 25 / keys OemTilde / wait 15 / " + Cmd("savemap s") + Cmd("savemap x/s") + Cmd("savemap") + Cmd("loadmap s") + "wait 10 / screen", A);
             XElement m = XDocument.Parse(h.File("s")).Root;
             Assert.Equal(new[] { "M4", "4", "3", "32", "32" }, new[] { "title", "mapwidth", "mapheight", "blockwidth", "blockheight" }.Select(n => (string)m.Element(n)));
             Assert.Equal("tiles tiles.png", string.Join(" ", m.Element("textures").Elements("texture").Elements().Select(e => e.Value)));
@@ -35,6 +36,7 @@ namespace Zider.Tests
             string s = h.Screens.Single();
             Assert.Contains("text \"...Save was successful.\"", s);
             Assert.Contains("text \"The directory does not exist.\"", s);
+            Assert.Contains("text \"The path contains invalid characters.\"", s); // savemap with no file name
             Assert.Contains("text \"Loading file s\"", s);
             Assert.Contains("sprite tiles.png dest 32,64,32,32 source 0,0,32,32 ", s);
             Assert.Contains("sprite tiles.png dest 96,0,32,32 source 64,32,32,32 ", s);
@@ -52,6 +54,15 @@ namespace Zider.Tests
             Assert.NotEqual(0, h.Code);
             Assert.Contains(error, h.Err);
             Assert.Empty(h.Screens);
+        }
+
+        [Fact]
+        public void BlockSizesReadTheSameInACommaCulture()
+        {
+            string s = Run("loadmap a.map", "wait 25 / keys OemTilde / wait 15 / screen", "de_DE.UTF-8",
+                ("a.map", Map(4, 3, 32, Block(1, 2, 0, 0)).Replace("<blockwidth>32", "<blockwidth>16.0"))).Screens.Single();
+            Assert.Contains("text \"Block size: 16, 32\"", s);
+            Assert.Contains("sprite tiles.png dest 16,64,16,32 ", s);
         }
 
         [Fact]

@@ -76,26 +76,27 @@ namespace Zider.Animation
             // For example, at 15 frames per second and 0.1 s elapsed, frame advances by 1.5.
             frame += currentAnimationInfo.FrameRate * (float)gameTime.ElapsedGameTime.TotalSeconds;
             int length = (currentAnimationInfo.EndFrame - currentAnimationInfo.StartFrame) + 1;
-            // A looping animation wraps by subtracting the range length. For example, with a
-            // length of 4, 4.5 becomes 0.5. A non-looping animation stops at EndFrame and reports
-            // that it has finished.
+            // A looping animation wraps to the remainder after dividing by the range length, so
+            // even a step of several ranges stays inside it. For example, with a length of 4, 4.5
+            // and 8.5 become 0.5. A non-looping animation stops at EndFrame and reports that it has
+            // finished.
             if ((int)frame >= length)
             {
                 if (!currentAnimationInfo.Loops)
                 {
-                    frame = currentAnimationInfo.EndFrame;
+                    frame = length - 1;
                     animating = false;
                     animationFinished = true;
                 }
-                else frame -= length;
+                else frame %= length;
             }
 
-            // lastFrameIndex changes only when the whole-number frame changes, so it always holds
-            // the previously shown frame.
-            if ((int)frame != currentFrameIndex)
+            // frame counts from StartFrame. lastFrameIndex changes only when the whole-number
+            // frame changes, so it always holds the previously shown frame.
+            if (currentAnimationInfo.StartFrame + (int)frame != currentFrameIndex)
             {
                 lastFrameIndex = currentFrameIndex;
-                currentFrameIndex = (int)frame;
+                currentFrameIndex = currentAnimationInfo.StartFrame + (int)frame;
             }
         }
 

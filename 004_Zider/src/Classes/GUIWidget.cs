@@ -14,12 +14,12 @@ namespace Zider.Classes
         /// This event allows a Texture's name to be changed programatically before the texture is attempted to be loaded
         /// </summary>
         /// <param name="Name"></param>
-        public delegate void BeforeTextureNameEventHandler(out string Name);
+        public delegate void BeforeTextureNameEventHandler(ref string Name);
         private BeforeTextureNameEventHandler beforeTexName;
         /// <summary>
         /// This event allows a Texture's name to be changed programatically after the texture is successfully loaded
         /// </summary>
-        public delegate void AfterTextureNameEventHandler(out string Name);
+        public delegate void AfterTextureNameEventHandler(ref string Name);
         private AfterTextureNameEventHandler afterTexName;
         private GetTexture getTex;
         protected ZiderGame game;
@@ -119,14 +119,14 @@ namespace Zider.Classes
             get { return textureName; }
             set
             {
-                // Handlers receive the incoming name through an out parameter and must assign it;
-                // whatever they assign replaces the value being set.
-                if (beforeTexName != null) beforeTexName(out value);
+                // Handlers receive the incoming name by reference, so they can read it and may
+                // change it; what they leave in it is the value being set.
+                if (beforeTexName != null) beforeTexName(ref value);
                 textureName = value;
-                // The after handler writes straight into the stored field, so it can rewrite the
-                // name after it is stored. The flag is raised last, so the next Update asks for a
-                // fresh texture even when the name did not change.
-                if (afterTexName != null) afterTexName(out textureName);
+                // The after handler works straight on the stored field, so it can read or rewrite
+                // the name after it is stored. The flag is raised last, so the next Update asks for
+                // a fresh texture even when the name did not change.
+                if (afterTexName != null) afterTexName(ref textureName);
                 textureNeedsUpdate = true;
             }
         }
@@ -178,19 +178,25 @@ namespace Zider.Classes
                     temp = Parent.PointToScreen(new Vector2(Left, Top));
                 }
                 Rectangle area = new Rectangle((int)temp.X, (int)temp.Y, Width, Height);
-                // An empty source rectangle is passed on unchanged to the sprite batch.
-                sb.Draw(Texture, area, this.sourceRectangle, color);
+                // An empty source rectangle, the default, draws the whole texture.
+                sb.Draw(Texture, area, this.sourceRectangle == Rectangle.Empty ? (Rectangle?)null : this.sourceRectangle, color);
             }
-            // A null text passes this check, because only the empty string is excluded.
-            if (this.font != null && this.text != string.Empty)
+            // A null or empty text draws nothing.
+            if (this.font != null && !string.IsNullOrEmpty(this.text))
             {
                 Rectangle r = font.BoundingBox;
                 Vector2 topleft = PointToScreen(0.0f, 0.0f);
                 Vector2 bottomright = PointToScreen(Width, Height);
 
-                // The text is drawn at the origin with the widget's alignment, not inside the
-                // computed corners.
-                font.DrawString(Vector2.Zero, text, textAlignment, textColor);
+                // The text is aligned to the point inside the computed corners that its alignment
+                // names: for example, the top-left corner for Left and Top, the middle for Center
+                // and Middle.
+                Vector2 at = topleft;
+                if ((textAlignment & TextAlignment.Center) != 0) at.X = (topleft.X + bottomright.X) / 2;
+                else if ((textAlignment & TextAlignment.Right) != 0) at.X = bottomright.X;
+                if ((textAlignment & TextAlignment.Middle) != 0) at.Y = (topleft.Y + bottomright.Y) / 2;
+                else if ((textAlignment & TextAlignment.Bottom) != 0) at.Y = bottomright.Y;
+                font.DrawString(at, text, textAlignment, textColor);
 
             }
             // Children draw after the parent's image and text, so they appear on top of it.

@@ -34,7 +34,7 @@ namespace Zider.Classes
         /// Main method for creating the Map file to be saved.
         /// </summary>
         /// <param name="file">Name of the Map file to save</param>
-        /// <returns>Always true; a failed save is reported on the console</returns>
+        /// <returns>True when the file was written; a failed save is also reported on the console</returns>
         public bool Save(string file)
         {
             XmlDocument doc = new XmlDocument();
@@ -55,8 +55,9 @@ namespace Zider.Classes
             CreateNode(root, Resources.XML_mapwidth, map.MapWidth.ToString());
             CreateNode(root, Resources.XML_mapheight, map.MapHeight.ToString());
 
-            CreateNode(root, Resources.XML_blockwidth, map.BlockWidth.ToString());
-            CreateNode(root, Resources.XML_blockheight, map.BlockHeight.ToString());
+            // Block sizes are written in the invariant culture, the one MapLoader reads them in.
+            CreateNode(root, Resources.XML_blockwidth, map.BlockWidth.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            CreateNode(root, Resources.XML_blockheight, map.BlockHeight.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
             game.Console.Print(Resources.DottedPause + Resources.Done);
 
@@ -83,12 +84,11 @@ namespace Zider.Classes
             catch (Exception)
             {
                 game.Console.Print(Resources.DottedPause + Resources.SaveNotSucsessfull);
+                return false;
             }
 
             doc = null;
 
-            // Callers cannot tell a failed write from a successful one by this value; only the
-            // console message differs.
             return true;
         }
 

@@ -39,8 +39,8 @@ namespace Zider.Collections
         }
 
         /// <summary>
-        /// The constructors that take only a texture leave game null. Update must then not find a
-        /// pending reload, or FromFile would get no device.
+        /// The constructors that take only a texture leave game null. Update then has no device to
+        /// load with, so it leaves a pending reload pending.
         /// </summary>
         public TextureInfo(Texture2D t)
         {
@@ -76,12 +76,15 @@ namespace Zider.Collections
         public virtual void Update(GameTime gameTime)
         {
             // The path is relative to the current directory, which GameLoader sets to the game
-            // file's folder.
-            string file = Path.Combine(Environment.CurrentDirectory, SourceFile);
-            // If the file is missing, the flag stays set and the load is retried on every Update.
-            if (textureNeedsUpdate && File.Exists(file))
+            // file's folder. With no source file there is no file to find.
+            string file = Path.Combine(Environment.CurrentDirectory, SourceFile ?? string.Empty);
+            // If the file is missing, or there is no game to load it with, the flag stays set and
+            // the load is retried on every Update.
+            if (textureNeedsUpdate && game != null && File.Exists(file))
             {
                 Texture2D t = Texture2D.FromFile(game.GraphicsDevice, file);
+                // The texture it replaces is released.
+                if (this.tex != null) this.tex.Dispose();
                 this.tex = t;
                 textureNeedsUpdate = false;
             }

@@ -62,6 +62,8 @@ namespace Zider.Commands {
                 bt = (ButtonTexturesWidget)obj;
             }
             MouseState mouse = Mouse.GetState();
+            // Only an update that paints or clears reports Handled.
+            result = CommandResult.Continue;
             if (mouse.LeftButton == ButtonState.Pressed) {
                 DrawBlock(firstBlockType, bt.LeftTexture, bt.LeftSourceRectangle);
                 result = CommandResult.Handled;

@@ -37,6 +37,8 @@ namespace Zider.Components
         {
             this.game = game;
             this.gameFile = gameFile;
+            // With no game file there is nothing to resolve, and the current directory is kept.
+            if (gameFile == String.Empty) return;
             path = Path.GetFullPath(gameFile);
             path = Path.GetDirectoryName(path);
             this.gameFile = Path.GetFileName(gameFile);
@@ -74,7 +76,8 @@ namespace Zider.Components
                 case (LoadSteps.InitGame):
                     AddGameComponents();
                     game.Console.Print(Res.InitComponents + Res.DottedPause);
-                    currentStep = LoadSteps.LoadFile;
+                    // With no game file, the file steps are skipped and the empty script is run.
+                    currentStep = gameFile == String.Empty ? LoadSteps.Done : LoadSteps.LoadFile;
                     break;
                 case (LoadSteps.LoadFile):
                     game.Console.Print(Res.LoadingFile + " " + gameFile);

@@ -146,7 +146,8 @@ namespace Zider.Components
         public Color GridColor
         {
             get { return color; }
-            set { color = value; }
+            // The colour is part of the vertices, so they are rebuilt.
+            set { color = value; needsInit = true; }
         }
 
         public GridType GridStyle

@@ -315,9 +315,9 @@ namespace Zider.Components
 			if (tempNode == null)
 				throw new System.IO.InvalidDataException(Resources.CouldNotFindNamedElement.Replace(Resources.RKEY, name));
 
-			// The parse uses the current culture, so the decimal separator the file must use
-			// ("1.5" or "1,5") depends on the machine's settings.
-			if (!float.TryParse(tempNode.InnerText, out value))
+			// The parse uses the invariant culture, so a file reads "1.5" the same way on every
+			// machine, whatever its settings.
+			if (!float.TryParse(tempNode.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
 			{
 				throw new System.IO.InvalidDataException(Resources.ValueIsNotFloat + " " + Resources.NamedElement.Replace(Resources.RKEY, name));
 			}

@@ -47,7 +47,8 @@ namespace Zider.Components
     public override void Initialize()
     {
       base.Initialize();
-      sb = new SpriteBatch(GraphicsDevice);
+      // Show adds this component again each time, so the batch is created only on the first call.
+      if (sb == null) sb = new SpriteBatch(GraphicsDevice);
     }
 
     /// <summary>

@@ -75,9 +75,18 @@ namespace Zider.Console
                 }
 
                 // The arguments are joined with spaces so a path containing spaces, split into
-                // several words, becomes one path again.
-                string path = string.Join(" ", args);
-                path = Path.GetFullPath(path);
+                // several words, becomes one path again. No arguments give an empty path, which,
+                // like any path that cannot be resolved, is reported as one with invalid characters.
+                string path = string.Join(" ", args ?? new string[0]);
+                try
+                {
+                    path = Path.GetFullPath(path);
+                }
+                catch (ArgumentException)
+                {
+                    Print(Properties.Resources.InvalidPathChars);
+                    return null;
+                }
 
                 // Directory and file name are checked separately because file names forbid more
                 // characters than paths do.
@@ -121,8 +130,16 @@ namespace Zider.Console
                     args = mobjManager.ProcessArguments(args);
                 }
 
-                string path = string.Join(" ", args);
-                path = Path.GetFullPath(path);
+                string path = string.Join(" ", args ?? new string[0]);
+                try
+                {
+                    path = Path.GetFullPath(path);
+                }
+                catch (ArgumentException)
+                {
+                    Print(Properties.Resources.InvalidPathChars);
+                    return null;
+                }
 
                 if (Path.GetDirectoryName(path).IndexOfAny(Path.GetInvalidPathChars()) != -1)
                 {
@@ -307,6 +324,8 @@ namespace Zider.Console
             // The bound controllers track one map, so they are rebuilt whenever the map changes.
             game.MapChanged += new ZiderGame.MapChangeEventHandler(MapChanged);
 
+            // OnDisconnect drops the list, so each connect starts a new one.
+            mapBoundsControllers = new List<Controller>();
             CreateMapBoundsController();
         }
 
@@ -322,7 +341,7 @@ namespace Zider.Console
             DeleteMapBoundsControllers();
             game.MapChanged -= new ZiderGame.MapChangeEventHandler(MapChanged);
 
-            // After this, a reconnect would throw because the list is not recreated.
+            // A reconnect creates the list again in OnConnect.
             mapBoundsControllers = null;
         }
 
