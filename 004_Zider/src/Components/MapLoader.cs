@@ -164,6 +164,7 @@ namespace Zider.Components
 						game.CurrentMap.Dispose();
 						game.CurrentMap = map;
 						game.Components.Remove(this);
+						sb.Dispose();
 					}
 					break;
 			}

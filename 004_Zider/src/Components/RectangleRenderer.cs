@@ -144,6 +144,8 @@ namespace Zider.Components
                     fx.DiffuseColor = r.color.ToVector3();
                     // Byte alpha 0..255 mapped to 0..1; 128 gives about 0.5.
                     fx.Alpha = (float)r.color.A / 255;
+                    // Values set after pass.Begin reach the device only when committed.
+                    fx.CommitChanges();
                     device.DrawPrimitives(PrimitiveType.LineStrip, 0, 4);
                 }
 
@@ -155,6 +157,8 @@ namespace Zider.Components
                     fx.World = Matrix.CreateScale(r.rect.Width, r.rect.Height, 1.0f) * Matrix.CreateTranslation(r.rect.X, r.rect.Y, 0.0f) * voffset;
                     fx.DiffuseColor = r.color.ToVector3();
                     fx.Alpha = (float)r.color.A / 255;
+                    // Values set after pass.Begin reach the device only when committed.
+                    fx.CommitChanges();
                     device.DrawPrimitives(PrimitiveType.LineStrip, 0, 4);
                 }
 
