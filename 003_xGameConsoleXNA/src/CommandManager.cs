@@ -153,7 +153,7 @@ namespace xGameConsoleXNA
 			if (!AliasExists(AliasName, true)) {
 				return null;
 			}
-			return mobjAlias[AliasName];
+			return mobjAlias[DoAliasExists(AliasName, true)];
 		}
 
 		/// <summary>
@@ -293,6 +293,9 @@ namespace xGameConsoleXNA
 				if (attr != null) {
 					VisibleToUsers visAttr = Helpers.GetAttribute<VisibleToUsers>(tmpCmd.Method);
 					if (visAttr != null) {
+						if (!visAttr.Visible & !includeHidden) {
+							continue;
+						}
 						if (!visAttr.Visible & includeHidden) {
 							if (!tmpColl.Contains(attr.Category))
 								tmpColl.Add(attr.Category);
@@ -372,6 +375,9 @@ namespace xGameConsoleXNA
 				CommandCallback tmpCmd = mobjCommands[strKey];
 				VisibleToUsers visAttr = Helpers.GetAttribute<VisibleToUsers>(tmpCmd.Method);
 				CategoryAttribute catAttr = Helpers.GetAttribute<CategoryAttribute>(tmpCmd.Method);
+				if (((visAttr != null) && !visAttr.Visible) & !includeHidden) {
+					continue;
+				}
 				if (((visAttr != null) && !visAttr.Visible) & includeHidden) {
 					// Commands with no CategoryAttribute fall through to the else branch, so they
 					// appear in every filtered list.
@@ -491,6 +497,11 @@ namespace xGameConsoleXNA
 		/// </summary>
 		/// <remarks>Key is the alias; Value is the full command string</remarks>
 		private Dictionary<string, string> mobjAlias = new Dictionary<string, string>();
+
+		/// <summary>
+		///   The aliases that ParseCommandText is resolving at the moment.
+		/// </summary>
+		private StringCollection mobjResolvingAliases = new StringCollection();
 
 		private Console mobjConsole;
 
@@ -666,13 +677,13 @@ namespace xGameConsoleXNA
 			if (Commands == null) {
 				return null;
 			}
-			// The callback receives the command text and its position, and its exceptions are
-			// swallowed; this overload always returns null.
+			// The callback receives each command's return value and its position, and its
+			// exceptions are swallowed; this overload always returns null.
 			for (int i = 0; i <= (Commands.Count - 1); i++) {
 				string tmpReturnVal = DoExecuteString(Commands[i], true);
 				try {
 					if (!(ReturnValueCB == null)) {
-						ReturnValueCB(Commands[i], i);
+						ReturnValueCB(tmpReturnVal, i);
 					}
 				} catch {
 				}
@@ -704,7 +715,7 @@ namespace xGameConsoleXNA
                 {
                     if (!(ReturnValueCB == null))
                     {
-                        ReturnValueCB(Commands[i], i);
+                        ReturnValueCB(tmpReturnVal, i);
                     }
                 }
                 catch
@@ -900,9 +911,9 @@ namespace xGameConsoleXNA
 				if (i > 0) {
 					strCommandRoot = commandText.Substring(0, i);
 					string strTmp = commandText.Remove(0, i + 1);
-					// Splitting on single spaces means brackets must stand as separate tokens;
-					// consecutive spaces produce empty tokens.
-					strArgs = strTmp.Split(' ');
+					// Splitting on spaces means brackets must stand as separate tokens; a run of
+					// spaces counts as one, so no token is empty.
+					strArgs = strTmp.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				} else {
 					strCommandRoot = commandText;
 					strArgs = null;
@@ -912,10 +923,14 @@ namespace xGameConsoleXNA
 				tmpCommand.Callback = DoCommandExists(strCommandRoot, true);
 				if (tmpCommand.Callback == null) {
 					string strAlias = DoAliasExists(strCommandRoot, true);
-					if (!(strAlias == null)) {
+					// An alias already being resolved is not followed again, so aliases that lead
+					// back to themselves resolve to no command instead of recursing forever.
+					if (!(strAlias == null) && !mobjResolvingAliases.Contains(strAlias)) {
 						// The alias's stored text is parsed as a whole command line, so any
 						// arguments typed after the alias name are dropped.
+						mobjResolvingAliases.Add(strAlias);
 						tmpCommand = ParseCommandText(mobjAlias[strAlias]);
+						mobjResolvingAliases.Remove(strAlias);
                     }
                 }
                 return tmpCommand;

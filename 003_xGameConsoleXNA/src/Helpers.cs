@@ -115,9 +115,10 @@ namespace xGameConsoleXNA
 			if (value == string.Empty)
 				return false;
 
-			if (!Char.IsSymbol(value[0]) && !Char.IsNumber(value[0]))
+			// A leading minus sign is dash punctuation, not a symbol, so it is allowed by name.
+			if (!Char.IsSymbol(value[0]) && value[0] != '-' && !Char.IsNumber(value[0]))
 				return false;
-			else if (Char.IsSymbol(value[0]) && value.Length > 1 && !Char.IsNumber(value[1]))
+			else if ((Char.IsSymbol(value[0]) || value[0] == '-') && value.Length > 1 && !Char.IsNumber(value[1]))
 				return false;
 
 			return true;

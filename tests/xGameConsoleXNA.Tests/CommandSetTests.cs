@@ -12,10 +12,13 @@ namespace xGameConsoleXNA.Tests
             h.Run("commands");
             Assert.True(h.Printed("Command Name"));
             Assert.True(h.Printed("createvar"));
-            Assert.True(h.Printed("Number of Commands: " + h.Manager.CommandCount));
+            // beginloop, endloop and exitloop are hidden from the list.
+            Assert.True(h.Printed("Number of Commands: " + (h.Manager.CommandCount - 3)));
+            Assert.False(h.Printed("beginloop"));
 
             Assert.Equal("a b", h.Run("echo a b"));
             Assert.True(h.Printed("a b"));
+            Assert.Equal(string.Empty, h.Run("echo"));
 
             h.Run("help echo");
             Assert.True(h.Printed("Writes text out to the console."));
@@ -39,6 +42,8 @@ namespace xGameConsoleXNA.Tests
         {
             string dir = Host.TempDir(), file = Path.Combine(dir, "aliases.txt");
             Host h = new Host();
+            h.Run("alias");
+            Assert.True(h.Printed("0 aliases."));
             h.Run("createalias greet echo hi there");
             Assert.Equal("hi there", h.Run("GREET"));
             h.Run("createalias bad-name echo x");
@@ -47,6 +52,8 @@ namespace xGameConsoleXNA.Tests
             Assert.True(h.Printed("greet" + new string(' ', 20) + "echo hi there"));
             Assert.True(h.Printed("1 alias."));
 
+            h.Run("savealias /");
+            Assert.True(h.Printed("Directory with that name does not exist."));
             h.Run("savealias " + file);
             Assert.Equal(new[] { "greet echo hi there" }, File.ReadAllLines(file));
             h.Run("deletealias greet");
@@ -114,6 +121,8 @@ namespace xGameConsoleXNA.Tests
             h.Run("listvars");
             Assert.True(h.Printed("x".PadRight(20) + "42"));
             Assert.True(h.Printed("2 varible(s)."));
+            h.Run("setvar x -2");
+            Assert.Equal("-3", h.Run("addvar x -1"));
 
             h.Run("deletevar x");
             h.Con.Entries.Clear();
@@ -140,6 +149,8 @@ namespace xGameConsoleXNA.Tests
                 Assert.True(h.Printed("one.txt"));
                 h.Run("setdir " + Path.Combine(dir, "missing"));
                 Assert.True(h.Printed("The specified path was not found."));
+                h.Run("setdir");
+                Assert.True(h.Printed("No path was specified. "));
             }
             finally
             {
@@ -169,6 +180,25 @@ namespace xGameConsoleXNA.Tests
         }
 
         [Fact]
+        public void Scripting_NestedScriptsAndLoopsKeepTheirPlace()
+        {
+            string dir = Host.TempDir();
+            File.WriteAllLines(Path.Combine(dir, "inner.txt"), new[] { "echo inner" });
+            File.WriteAllLines(Path.Combine(dir, "middle.txt"), new[] { "executescript inner" });
+            File.WriteAllLines(Path.Combine(dir, "outer.txt"), new[] {
+                "createvar o 0", "createvar n 0", "beginloop", "addvar o 1", "beginloop", "addvar n 1", "exitloop", "endloop",
+                "executescript middle", "iftrue [ equals [ getvar n ] 3 ] then exitloop", "endloop", "removescript inner" });
+            Host h = new Host();
+            foreach (string name in new[] { "inner", "middle", "outer" })
+                h.Run("loadscript " + name + " " + Path.Combine(dir, name + ".txt"));
+            h.Run("executescript outer");
+            Assert.Equal("3", h.Run("getvar o"));
+            Assert.Equal("3", h.Run("getvar n"));
+            Assert.Equal("False", h.Run("removescript inner"));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void Logger_WritesEachCommandWithArgumentsWhileRecording()
         {
             string dir = Host.TempDir(), file = Path.Combine(dir, "log.txt");
@@ -178,9 +208,10 @@ namespace xGameConsoleXNA.Tests
             Assert.Equal("True", h.Run("startloggingcommands"));
             h.Run("echo hello world");
             h.Run("createvar v 1");
+            h.Run("clear");
             h.Run("stoploggingcommands");
             h.Run("echo unseen");
-            Assert.Equal(new[] { "echo hello world", "createvar v 1" }, File.ReadAllLines(file));
+            Assert.Equal(new[] { "startloggingcommands ", "echo hello world", "createvar v 1", "clear " }, File.ReadAllLines(file));
             h.Run("startloggingcommands /d");
             h.Run("echo again");
             Assert.Equal(new[] { "startloggingcommands /d", "echo again" }, File.ReadAllLines(file));

@@ -18,6 +18,7 @@ namespace xGameConsoleXNA.Tests
             Host h = new Host();
             Assert.Equal("a b c", h.Run("echo [ echo a ] [ echo [ echo b ] c ]"));
             Assert.Equal("x y", h.Run("echo [ x y"));
+            Assert.Equal("a b", h.Run("echo a  b"));
             Assert.Null(h.Run("nosuchcommand 1"));
         }
 
@@ -27,7 +28,7 @@ namespace xGameConsoleXNA.Tests
             CommandManager m = new Host().Manager;
             m.AddAlias(" Go_Now ", "echo went");
             Assert.Equal("went", m.Execute("go_now ignored args"));
-            Assert.Equal("echo went", m.GetCommandFromAlias("Go_Now"));
+            Assert.Equal("echo went", m.GetCommandFromAlias("GO_NOW"));
             ArgumentException ex = Assert.Throws<ArgumentException>(() => m.AddAlias("GO_NOW", "echo"));
             Assert.StartsWith("The alias name GO_NOW conflicts with an existing alias", ex.Message);
             foreach (string bad in new[] { "go1", "go-now", "g o" })
@@ -37,6 +38,11 @@ namespace xGameConsoleXNA.Tests
                 Assert.Throws<ArgumentException>(() => m.AddCommand(bad, delegate { return null; }));
             }
             Assert.Throws<ArgumentException>(() => m.AddCommand("ECHO", delegate { return null; }));
+            m.AddAlias("hop", "go_now");
+            Assert.Equal("went", m.Execute("hop"));
+            m.AddAlias("ping", "pong");
+            m.AddAlias("pong", "ping");
+            Assert.Null(m.Execute("ping"));
 
             Assert.Equal("hi", m.Execute("EcHo hi"));
             m.BeforeCaseSensitivityChange += delegate (object s, System.ComponentModel.CancelEventArgs e) { e.Cancel = true; };

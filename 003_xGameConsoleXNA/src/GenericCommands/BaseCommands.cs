@@ -227,7 +227,6 @@ namespace xGameConsoleXNA.GenericCommands
                 return;
             }
             mobjManager = Manager;
-            mobjManager.AfterCommandExecuted += new CommandManager.AfterCommandExecutedEventHandler(CommandEvents_CommandExecuted);
             mobjExtenderManager = ExtenderManager;
             if (mobjManager == null)
             {
@@ -241,6 +240,8 @@ namespace xGameConsoleXNA.GenericCommands
             // on it being set.
             mobjCommandList = new StringCollection();
             mobjManager.BeforeRemoveCommand += new CommandManager.BeforeRemoveCommandEventHandler(CommandIsBeingRemoved);
+            // Subscribed only once connected, so OnDisconnect always unsubscribes it.
+            mobjManager.AfterCommandExecuted += new CommandManager.AfterCommandExecutedEventHandler(CommandEvents_CommandExecuted);
             mblnIsConnected = true;
         }
 

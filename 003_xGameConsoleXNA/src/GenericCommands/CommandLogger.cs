@@ -60,7 +60,7 @@ namespace xGameConsoleXNA.GenericCommands
             {
                 strCommand = e.Command.ToLower();
             }
-            strArgs = string.Join(" ", e.Args);
+            if (e.Args != null) { strArgs = string.Join(" ", e.Args); }
 
 
             // Skips logging the start command when its argument text equals the log file name.

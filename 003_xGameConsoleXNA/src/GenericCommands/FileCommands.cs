@@ -97,7 +97,8 @@ namespace xGameConsoleXNA.GenericCommands
 			{
 				// Each failure is printed rather than rethrown. The line after the handlers always
 				// shows the resulting process-wide directory, changed or not.
-				Directory.SetCurrentDirectory(args[0]);
+				// No arguments pass a null path, which the ArgumentNullException handler reports.
+				Directory.SetCurrentDirectory(args == null || args.Length == 0 ? null : args[0]);
 			}
 			catch (ArgumentNullException)
 			{
@@ -105,7 +106,7 @@ namespace xGameConsoleXNA.GenericCommands
 			}
 			catch (ArgumentException)
 			{
-				Print("path is a zero-length string, contains only white space, or contains one or more invalid characters " + Path.GetInvalidPathChars());
+				Print("path is a zero-length string, contains only white space, or contains one or more invalid characters " + new string(Path.GetInvalidPathChars()));
 			}
 			catch (PathTooLongException)
 			{

@@ -209,9 +209,9 @@ namespace xGameConsoleXNA.GenericCommands
 
             string strFile = string.Join(" ", args);
 
-            // Unlike the loader, this checks only the directory part for invalid path characters.
-            // The file name is checked on its own below.
-            if (Path.GetDirectoryName(strFile).IndexOfAny(Path.GetInvalidPathChars()) != -1)
+            // Like the loader, this checks the full path for invalid path characters, so a root
+            // path with no directory part is checked too. The file name is checked on its own below.
+            if (strFile.IndexOfAny(Path.GetInvalidPathChars()) != -1)
             {
                 Print("Path contains invalid characters.");
                 return null;
@@ -236,7 +236,8 @@ namespace xGameConsoleXNA.GenericCommands
             }
 
 
-            string[] strAliases = mobjManager.GetAliasList();
+            // GetAliasList gives null when there are no aliases; that saves an empty file.
+            string[] strAliases = mobjManager.GetAliasList() ?? new string[0];
             // Any existing file is replaced, not appended to.
             if (File.Exists(strFile))
             {
@@ -326,6 +327,9 @@ namespace xGameConsoleXNA.GenericCommands
         [Category("Generic")]
         private string Echo(string[] args)
         {
+            // With no arguments echo prints and returns an empty line.
+            if (args == null) { args = new string[0]; }
+
             if (mblnIsConnected && mobjConsoleReference != null)
             {
                 // Argument processing only runs when connected. Note that mobjManager is used here
@@ -448,7 +452,7 @@ namespace xGameConsoleXNA.GenericCommands
                 Entr.Add("Alias                    Command");
                 Entr.Add("--------------------------------");
 
-                string[] aliases = mobjManager.GetAliasList();
+                string[] aliases = mobjManager.GetAliasList() ?? new string[0];
                 foreach (string alias in aliases)
                 {
                     string temp;
@@ -473,13 +477,12 @@ namespace xGameConsoleXNA.GenericCommands
 
                 Print(Entr);
 
-                // The collection is cleared and nulled before it is converted, so the value
-                // returned depends on how StringCollectionToString treats null.
+                // The printed lines are also returned, joined, before the collection is released.
+                string strTemp = Helpers.StringCollectionToString(Entr, "\r\n");
                 Entr.Clear();
                 Entr = null;
 
 
-                string strTemp = Helpers.StringCollectionToString(Entr, "\r\n");
                 return strTemp;
             }
 
@@ -561,6 +564,7 @@ namespace xGameConsoleXNA.GenericCommands
                 }
                 catch
                 {
+                    Print("Speed must be greater then 0.0");
                 }
             }
 

@@ -53,9 +53,10 @@ namespace xGameConsoleXNA.GenericCommands
                 return null;
             }
 
-            // Convert.ToBoolean accepts only "True"/"False" (any case). Any other text throws
-            // FormatException instead of counting as false.
-            if (Convert.ToBoolean(Args[0]))
+            // Only "True"/"False" (any case) parse; any other text counts as false.
+            bool blnCondition;
+            Boolean.TryParse(Args[0], out blnCondition);
+            if (blnCondition)
             {
                 return mobjManager.Execute(Helpers.StringArrayToString(Args, 2, ' '));
             }
@@ -80,7 +81,9 @@ namespace xGameConsoleXNA.GenericCommands
                 return null;
             }
 
-            if (!Convert.ToBoolean(Args[0]))
+            bool blnCondition;
+            Boolean.TryParse(Args[0], out blnCondition);
+            if (!blnCondition)
             {
                 return mobjManager.Execute(Helpers.StringArrayToString(Args, 2, ' '));
             }

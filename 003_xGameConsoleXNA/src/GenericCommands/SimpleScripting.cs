@@ -176,13 +176,15 @@ namespace xGameConsoleXNA.GenericCommands
 
             // Scans forward from the current line to the next "endloop" and parks the pointer on
             // it. That leaves the pointer one line before the line after endloop, so the loop is
-            // left without running endloop and its pop. With no endloop, it jumps past the end of
-            // the script.
+            // left without running endloop, and its entry is popped here instead (outside a loop
+            // that pop throws after the jump, as endloop's does). With no endloop, it jumps past
+            // the end of the script.
             for (int x = mobjExecutingScript.mintCurrentLine; x <= mobjExecutingScript.mobjLines.Count - 1; x = x + 1)
             {
                 if (mobjExecutingScript.mobjLines[x].Trim().ToLower() == "endloop")
                 {
                     mobjExecutingScript.mintCurrentLine = x;
+                    mobjExecutingScript.mobjLoops.Pop();
                     return null;
                 }
             }
@@ -257,10 +259,10 @@ namespace xGameConsoleXNA.GenericCommands
 
             if (mobjScripts.ContainsKey(args[0]))
             {
-                ExecuteScript_Old = mobjExecutingScript;
+                Script objOldScript = mobjExecutingScript;
                 mobjExecutingScript = mobjScripts[args[0]];
                 mobjExecutingScript.Execute(mobjManager);
-                mobjExecutingScript = ExecuteScript_Old;
+                mobjExecutingScript = objOldScript;
             }
             return null;
         }
@@ -324,7 +326,7 @@ namespace xGameConsoleXNA.GenericCommands
             args = mobjManager.ProcessArguments(args);
 
             // An existing name is not overwritten; the call returns without loading.
-            if (mobjScripts.ContainsKey(args[0]))
+            if (mobjScripts.ContainsKey(args[0].Trim()))
             {
                 return null;
             }
@@ -341,9 +343,9 @@ namespace xGameConsoleXNA.GenericCommands
             while (objReader.Peek() != -1)
             {
                 string strLine = objReader.ReadLine();
-                // Blank lines and lines starting with ', rem or // are left out. Note that the rem
-                // test also drops any command that starts with "rem".
-                if (strLine.Trim() != "" && !strLine.Trim().StartsWith("'") && !strLine.Trim().ToLower().StartsWith("rem") && !strLine.Trim().ToLower().StartsWith("//"))
+                // Blank lines and lines starting with ', rem or // are left out. rem must be the
+                // whole first word, so a command such as removescript is kept.
+                if (strLine.Trim() != "" && !strLine.Trim().StartsWith("'") && strLine.Trim().ToLower().Split(' ')[0] != "rem" && !strLine.Trim().ToLower().StartsWith("//"))
                 {
                     objNewScript.mobjLines.Add(strLine);
                 }
@@ -351,7 +353,7 @@ namespace xGameConsoleXNA.GenericCommands
             objReader.Close();
             objReader = null;
 
-            // The name is stored trimmed, but the duplicate check above used the untrimmed name.
+            // The name is stored trimmed, as the duplicate check above compares it.
             mobjScripts.Add(args[0].Trim(), objNewScript);
 
             return null;
