@@ -173,7 +173,7 @@ namespace BasicEditor
         private void LoadDesktopGUI()
         {
             ButtonTexturesWidget btw = Helpers.CreateWidget<ButtonTexturesWidget>("BasicEditor.Resources.ButtonTexturesWidget.xml", "root");
-            gui.Desktop.Add("ButtonTextures", (IGUIWidget)btw);
+            gui.Desktop.Add("ButtonTextures", btw);
             btw.Width = 128;
             btw.Height = 64;
             // Right-aligns the panel with a 4 pixel margin. For example, an 800 wide viewport
