@@ -158,7 +158,7 @@ namespace BasicEditor
                 // with exit code -1.
                 System.Diagnostics.Debug.Print(ex.ToString());
                 Exit();
-                System.Environment.Exit(-1);
+                System.Environment.Exit(Helpers.EXITCODE_BadDefaultFont);
                 return;
             }
 
