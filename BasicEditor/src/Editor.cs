@@ -227,10 +227,7 @@ namespace BasicEditor
         protected override void Update(GameTime gameTime)
         {
             // Allows the game to exit
-            GamePadState state = GamePad.GetState(PlayerIndex.One);
-            GamePadButtons buttons = state.Buttons;
-
-            if (buttons.Back == ButtonState.Pressed)
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
                 this.Exit();
 
             if (cam.NeedsUpdate)
