@@ -199,8 +199,7 @@ namespace BasicEditor.Components
            
             // The world matrix shifts the grid by the negated camera position, matching the offset
             // MapRenderer applies to the tiles.
-            Microsoft.Xna.Framework.Matrix camMatrix = Microsoft.Xna.Framework.Matrix.CreateTranslation(-editor.cam.Position);
-            fx.World = camMatrix;
+            fx.World = Microsoft.Xna.Framework.Matrix.CreateTranslation(-editor.cam.Position);
             fx.VertexColorEnabled = true;
             fx.TextureEnabled = false;
 
