@@ -67,16 +67,16 @@ namespace BasicEditor
         /// <param name="children">If children are to also have data extracted</param>
         public static void ExtractData(GUIWidget c, bool children)
         {
-            string asc = string.Empty;//used to hold specific string data
+            string textureName = string.Empty;//used to hold specific string data
 
             // do we need to extract texture info?
             if (c.Data.IndexOf("<texture>") != -1)
             {
                 // TextureName is replaced only when Data holds a texture tag.
-                asc = Helpers.ExtractData(c.Data, "texture");
-                if (asc != c.TextureName)
+                textureName = Helpers.ExtractData(c.Data, "texture");
+                if (textureName != c.TextureName)
                 {
-                    c.TextureName = asc;
+                    c.TextureName = textureName;
                 }
             }
 
