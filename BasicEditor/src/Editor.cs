@@ -149,8 +149,8 @@ namespace BasicEditor
             try
             {
                 System.Reflection.Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
-                string str = "BasicEditor.Resources.Simple.DDS.xml";
-                font = XNAFont.LoadFont(graphics.GraphicsDevice, asm.GetManifestResourceStream(str), string.Empty);
+                string resourceName = "BasicEditor.Resources.Simple.DDS.xml";
+                font = XNAFont.LoadFont(graphics.GraphicsDevice, asm.GetManifestResourceStream(resourceName), string.Empty);
             }
             catch (Exception ex)
             {
@@ -198,19 +198,19 @@ namespace BasicEditor
             if (loadAllContent)
             {
                 System.Reflection.Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
-                string str = "BasicEditor.Resources.Dialog.png";
-                Texture2D guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(str));
+                string resourceName = "BasicEditor.Resources.Dialog.png";
+                Texture2D guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(resourceName));
                 guiTextures.Add(dialogTexture, guiTexture);
 
-                str = "BasicEditor.Resources.StdPointer.png";
-                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(str));
+                resourceName = "BasicEditor.Resources.StdPointer.png";
+                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(resourceName));
                 guiTextures.Add(pointerName, guiTexture);
                 pointerTexture = guiTexture;
 
                 // The font's glyph texture is stored as a GUI texture and also attached to the
                 // font loaded in Initialize.
-                str = "BasicEditor.Resources.Simple.DDS";
-                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(str));
+                resourceName = "BasicEditor.Resources.Simple.DDS";
+                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(resourceName));
                 guiTextures.Add(fontTexture, guiTexture);
                 font.Texture = guiTexture;
 
