@@ -149,8 +149,8 @@ namespace BasicEditor
             try
             {
                 System.Reflection.Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
-                string str = "BasicEditor.Resources.Simple.DDS.xml";
-                font = XNAFont.LoadFont(graphics.GraphicsDevice, asm.GetManifestResourceStream(str), string.Empty);
+                string resourceName = "BasicEditor.Resources.Simple.DDS.xml";
+                font = XNAFont.LoadFont(graphics.GraphicsDevice, asm.GetManifestResourceStream(resourceName), string.Empty);
             }
             catch (Exception ex)
             {
@@ -158,7 +158,7 @@ namespace BasicEditor
                 // with exit code -1.
                 System.Diagnostics.Debug.Print(ex.ToString());
                 Exit();
-                System.Environment.Exit(-1);
+                System.Environment.Exit(Helpers.EXITCODE_BadDefaultFont);
                 return;
             }
 
@@ -173,7 +173,7 @@ namespace BasicEditor
         private void LoadDesktopGUI()
         {
             ButtonTexturesWidget btw = Helpers.CreateWidget<ButtonTexturesWidget>("BasicEditor.Resources.ButtonTexturesWidget.xml", "root");
-            gui.Desktop.Add("ButtonTextures", (IGUIWidget)btw);
+            gui.Desktop.Add("ButtonTextures", btw);
             btw.Width = 128;
             btw.Height = 64;
             // Right-aligns the panel with a 4 pixel margin. For example, an 800 wide viewport
@@ -198,19 +198,19 @@ namespace BasicEditor
             if (loadAllContent)
             {
                 System.Reflection.Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
-                string str = "BasicEditor.Resources.Dialog.png";
-                Texture2D guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(str));
+                string resourceName = "BasicEditor.Resources.Dialog.png";
+                Texture2D guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(resourceName));
                 guiTextures.Add(dialogTexture, guiTexture);
 
-                str = "BasicEditor.Resources.StdPointer.png";
-                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(str));
+                resourceName = "BasicEditor.Resources.StdPointer.png";
+                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(resourceName));
                 guiTextures.Add(pointerName, guiTexture);
                 pointerTexture = guiTexture;
 
                 // The font's glyph texture is stored as a GUI texture and also attached to the
                 // font loaded in Initialize.
-                str = "BasicEditor.Resources.Simple.DDS";
-                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(str));
+                resourceName = "BasicEditor.Resources.Simple.DDS";
+                guiTexture = Texture2D.FromFile(GraphicsDevice, asm.GetManifestResourceStream(resourceName));
                 guiTextures.Add(fontTexture, guiTexture);
                 font.Texture = guiTexture;
 
@@ -227,10 +227,7 @@ namespace BasicEditor
         protected override void Update(GameTime gameTime)
         {
             // Allows the game to exit
-            GamePadState state = GamePad.GetState(PlayerIndex.One);
-            GamePadButtons buttons = state.Buttons;
-
-            if (buttons.Back == ButtonState.Pressed)
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
                 this.Exit();
 
             if (cam.NeedsUpdate)
