@@ -176,26 +176,26 @@ namespace xFrippery
                     case "bounds":
                         // A missing attribute reads as "0", but text that is present and not an
                         // integer throws, for example left="10px".
-                        string obj2 = ReadAttribute(n, "left", "0").Trim().ToLower();
-                        if (!int.TryParse(obj2, out r.X))
+                        string sText = ReadAttribute(n, "left", "0").Trim().ToLower();
+                        if (!int.TryParse(sText, out r.X))
                         {
                             throw new InvalidDataException("Bounds Left contained invalid data.");
                         }
 
-                        obj2 = ReadAttribute(n, "top", "0").Trim().ToLower();
-                        if (!int.TryParse(obj2, out r.Y))
+                        sText = ReadAttribute(n, "top", "0").Trim().ToLower();
+                        if (!int.TryParse(sText, out r.Y))
                         {
                             throw new InvalidDataException("Bounds Top contained invalid data.");
                         }
 
-                        obj2 = ReadAttribute(n, "width", "0").Trim().ToLower();
-                        if (!int.TryParse(obj2, out r.Width))
+                        sText = ReadAttribute(n, "width", "0").Trim().ToLower();
+                        if (!int.TryParse(sText, out r.Width))
                         {
                             throw new InvalidDataException("Bounds Width contained invalid data.");
                         }
 
-                        obj2 = ReadAttribute(n, "height", "0").Trim().ToLower();
-                        if (!int.TryParse(obj2, out r.Height))
+                        sText = ReadAttribute(n, "height", "0").Trim().ToLower();
+                        if (!int.TryParse(sText, out r.Height))
                         {
                             throw new InvalidDataException("Bounds Height contained invalid data.");
                         }
