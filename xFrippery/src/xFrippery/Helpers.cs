@@ -45,10 +45,9 @@ namespace xFrippery
             }
             else
             {
-                foreach (IControl c1 in Ctrl.Children.OfType<T>())
+                foreach (T c in Ctrl.Children.OfType<T>())
                 {
                     // A child of another type than T is skipped, with its subtree.
-                    T c = (T)c1;
                     if (string.Compare(c.Name, Name, ignoreCase) == 0)
                         return c;
                     if (SearchChildren)
