@@ -35,13 +35,13 @@ namespace xFripperyXNA
         /// </summary>
         public IControl FindControl(string Name, bool SearchChildren, bool ignoreCase)
         {
-            IControl ctrl;
-            foreach (IControl ctrl2 in this)
+            IControl found;
+            foreach (IControl item in this)
             {
-                ctrl = Helpers.FindControl(ctrl2, Name, SearchChildren, ignoreCase);
-                if (ctrl != null)
+                found = Helpers.FindControl(item, Name, SearchChildren, ignoreCase);
+                if (found != null)
                 {
-                    return ctrl;
+                    return found;
                 }
             }
             return null;
@@ -49,14 +49,12 @@ namespace xFripperyXNA
 
         public T FindControl<T>(string Name, bool SearchChildren, bool ignoreCase) where T : IControl
         {
-            T ctrl;
-            foreach (IControl ctrl2 in this.OfType<T>())
+            foreach (T item in this.OfType<T>())
             {
-                ctrl = (T)ctrl2;
-                T ctrl3 = Helpers.FindControl<T>(ctrl, Name, SearchChildren, ignoreCase);
-                if (ctrl3 != null)
+                T found = Helpers.FindControl<T>(item, Name, SearchChildren, ignoreCase);
+                if (found != null)
                 {
-                    return ctrl3;
+                    return found;
                 }
             }
             return default(T);

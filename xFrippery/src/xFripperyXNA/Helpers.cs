@@ -17,18 +17,18 @@ namespace xFripperyXNA
                 return Ctrl;
             }
 
-            foreach (IControl ctrl2 in Ctrl.Children)
+            foreach (IControl child in Ctrl.Children)
             {
-                if (string.Compare(ctrl2.Name, Name, ignoreCase) == 0)
+                if (string.Compare(child.Name, Name, ignoreCase) == 0)
                 {
-                    return ctrl2;
+                    return child;
                 }
                 if (SearchChildren)
                 {
-                    IControl ctrl = FindControl(ctrl2, Name, SearchChildren, ignoreCase);
-                    if (ctrl != null)
+                    IControl found = FindControl(child, Name, SearchChildren, ignoreCase);
+                    if (found != null)
                     {
-                        return ctrl;
+                        return found;
                     }
                 }
             }
@@ -45,21 +45,19 @@ namespace xFripperyXNA
                 return Ctrl;
             }
 
-            T ctrl2;
-            T ctrl;
-            foreach (IControl ctrl3 in Ctrl.Children.OfType<T>())
+            T found;
+            foreach (T child in Ctrl.Children.OfType<T>())
             {
-                ctrl2 = (T)ctrl3;
-                if (string.Compare(ctrl2.Name, Name, ignoreCase) == 0)
+                if (string.Compare(child.Name, Name, ignoreCase) == 0)
                 {
-                    return ctrl2;
+                    return child;
                 }
                 if (SearchChildren)
                 {
-                    ctrl = FindControl<T>(ctrl2, Name, SearchChildren, ignoreCase);
-                    if (ctrl != null)
+                    found = FindControl<T>(child, Name, SearchChildren, ignoreCase);
+                    if (found != null)
                     {
-                        return ctrl;
+                        return found;
                     }
                 }
             }
