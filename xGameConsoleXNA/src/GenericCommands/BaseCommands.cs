@@ -141,8 +141,6 @@ namespace xGameConsoleXNA.GenericCommands
         /// </summary>
         internal void DoRemoveCommands()
         {
-            String s;
-
             if(disposed)
             {
                 return;
@@ -159,10 +157,9 @@ namespace xGameConsoleXNA.GenericCommands
             // Raised while our own commands are removed, so that CommandIsBeingRemoved lets these
             // removals through instead of cancelling them.
             mblnRemovingCommands = true;
-            foreach (string x in mobjCommandList)
+            foreach (string strCommand in mobjCommandList)
             {
-                s = x;
-                mobjManager.RemoveCommand(s);
+                mobjManager.RemoveCommand(strCommand);
             }
             // Cleared after the loop, because changing a StringCollection while enumerating it
             // throws.
