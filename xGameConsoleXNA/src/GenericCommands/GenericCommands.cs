@@ -455,12 +455,10 @@ namespace xGameConsoleXNA.GenericCommands
                 string[] aliases = mobjManager.GetAliasList() ?? new string[0];
                 foreach (string alias in aliases)
                 {
-                    string temp;
-                    temp = alias;
                     // Pads the alias to a 25-character column. For example, "go" gets 23 spaces,
                     // so the command starts at column 25. An alias longer than 25 gets
                     // length-minus-25 spaces and pushes its command to the right.
-                    Entr.Add(temp + Helpers.Space(Math.Max(25, temp.Length) - Math.Min(25, temp.Length)) + mobjManager.GetCommandFromAlias(temp));
+                    Entr.Add(alias + Helpers.Space(Math.Max(25, alias.Length) - Math.Min(25, alias.Length)) + mobjManager.GetCommandFromAlias(alias));
                 }
 
                 Entr.Add("");

@@ -225,13 +225,11 @@ namespace xGameConsoleXNA.GenericCommands
 			Print("Varible             Value");
 			Print("------------------------------------------------");
 
-			string s = "";
 			foreach(string itm in itmKeys)
 			{
-				s = itm;
 				// Names are padded to 20 characters to line up under the header. Longer names push
 				// their value to the right.
-				Print(s.PadRight(20, ' ') + mobjVaribles[s]);
+				Print(itm.PadRight(20, ' ') + mobjVaribles[itm]);
 			}
 
 			PrintBlankLine();
