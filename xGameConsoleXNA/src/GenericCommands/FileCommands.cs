@@ -59,11 +59,11 @@ namespace xGameConsoleXNA.GenericCommands
 				if (args.Length != 0)
 					Pattern = args[0].ToLower().Trim();
 
-			string[] s = null;
+			string[] strFiles = null;
 
 			try
 			{
-				s = Directory.GetFiles(Directory.GetCurrentDirectory(), Pattern);
+				strFiles = Directory.GetFiles(Directory.GetCurrentDirectory(), Pattern);
 			}
 			catch (ArgumentException)
 			{
@@ -81,8 +81,8 @@ namespace xGameConsoleXNA.GenericCommands
 			Print("----------------------");
 
 			// Only file names are shown, without the folder part.
-			foreach (string s2 in s)
-				Print(Path.GetFileName(s2));
+			foreach (string strFile in strFiles)
+				Print(Path.GetFileName(strFile));
 
 			return null;
 		}
