@@ -557,10 +557,10 @@ namespace xGameConsoleXNA
 		{
 			string az = "abcdefghijklmnopqrstuuvwxyz";
 			string AZ = az.ToUpper();
-			char[] caAZ = az.ToCharArray();
-			char[] caaz = AZ.ToCharArray();
+			char[] caaz = az.ToCharArray();
+			char[] caAZ = AZ.ToCharArray();
 			foreach (char cChar in CommandName) {
-				if ((cChar.ToString().IndexOfAny(caAZ) == -1 && cChar.ToString().IndexOfAny(caaz) == -1) && cChar != '_') {
+				if ((cChar.ToString().IndexOfAny(caaz) == -1 && cChar.ToString().IndexOfAny(caAZ) == -1) && cChar != '_') {
                     return false;
 				}
 			}
