@@ -852,8 +852,7 @@ namespace xGameConsoleXNA
 				case StartFunction:
 					Args.RemoveAt(0);
 					try {
-						string[] args = ProcessArguments(Args);
-						tmpColl.AddRange(args);
+						tmpColl.AddRange(ProcessArguments(Args));
 					} catch (ArgumentNullException) {
 					}
 					break;
@@ -861,8 +860,7 @@ namespace xGameConsoleXNA
 					Args.RemoveAt(0);
 					// The nested command runs with events raised and its own arguments expanded,
 					// so calls can nest to any depth.
-					string strReturn = DoExecuteString(Helpers.StringCollectionToString(tmpColl, " "), true);
-					return new string[] { strReturn };
+					return new string[] { DoExecuteString(Helpers.StringCollectionToString(tmpColl, " "), true) };
 				default:
 					tmpColl.Add(Args[0]);
 					Args.RemoveAt(0);
@@ -910,10 +908,9 @@ namespace xGameConsoleXNA
 				// After Trim, a space cannot be at index 0, so i > 0 just means "has arguments".
 				if (i > 0) {
 					strCommandRoot = commandText.Substring(0, i);
-					string strTmp = commandText.Remove(0, i + 1);
 					// Splitting on spaces means brackets must stand as separate tokens; a run of
 					// spaces counts as one, so no token is empty.
-					strArgs = strTmp.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					strArgs = commandText.Remove(0, i + 1).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				} else {
 					strCommandRoot = commandText;
 					strArgs = null;

@@ -50,11 +50,10 @@ namespace xGameConsoleXNA.GenericCommands
 
                     try
                     {
-                        string strScriptLine = mobjLines[mintCurrentLine];
                         // Each line runs through the manager, so loop commands executed here
                         // change mintCurrentLine while this loop is running. Exceptions from a
                         // line are ignored and execution moves on to the next line.
-                        Manager.Execute(strScriptLine, null);
+                        Manager.Execute(mobjLines[mintCurrentLine], null);
 
                     }
                     catch (Exception)
