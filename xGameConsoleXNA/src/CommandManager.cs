@@ -749,9 +749,9 @@ namespace xGameConsoleXNA
 			}
 			for (int i = 0; i <= (Count - 1); i++) {
 				if (i == Count - 1) {
-					return DoExecuteString(mobjCommandBuffer.Lines.Dequeue().ToString(), true);
+					return DoExecuteString(mobjCommandBuffer.Lines.Dequeue(), true);
 				} else {
-					DoExecuteString(mobjCommandBuffer.Lines.Dequeue().ToString(), true);
+					DoExecuteString(mobjCommandBuffer.Lines.Dequeue(), true);
 				}
 			}
 			return null;
