@@ -56,10 +56,10 @@ namespace Zider.Commands {
             // The textures widget is looked up once on the first update and cached; a missing
             // widget throws on every update until it exists.
             if (bt == null) {
-                IDesktopComponent obj;
-                if (!inputManager.Engine.GUI.Desktop.TryGetValue(Resources.ButtonTextures, out obj))
+                IDesktopComponent component;
+                if (!inputManager.Engine.GUI.Desktop.TryGetValue(Resources.ButtonTextures, out component))
                     throw new NullReferenceException(Resources.CouldNotFindBTW);
-                bt = (ButtonTexturesWidget)obj;
+                bt = (ButtonTexturesWidget)component;
             }
             MouseState mouse = Mouse.GetState();
             // Only an update that paints or clears reports Handled.
