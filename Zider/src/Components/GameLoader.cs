@@ -210,9 +210,9 @@ namespace Zider.Components
         /// </summary>
         void ParseStringNode(XmlNode parentnode, string name, out string value)
         {
-            XmlNode titlenode = parentnode.SelectSingleNode(name);
-            if (titlenode == null) throw new InvalidDataException(Res.CouldNotFindNamedElement.Replace(Res.RKEY, name));
-            value = titlenode.InnerText;
+            XmlNode node = parentnode.SelectSingleNode(name);
+            if (node == null) throw new InvalidDataException(Res.CouldNotFindNamedElement.Replace(Res.RKEY, name));
+            value = node.InnerText;
         }
     }
 }
