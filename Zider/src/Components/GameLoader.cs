@@ -145,8 +145,7 @@ namespace Zider.Components
             Rectangle r = new Rectangle(0, 0, 640, 480);
             // This centres a fixed 640x480 rectangle on half the viewport size. For example, an
             // 800x600 viewport gives a centre of 400x300.
-            Rectangle l = Helpers.CenterRectangle(r, game.cam.ViewportWidth / 2, game.cam.ViewportHeight / 2);
-            game.console.Bounds = l;
+            game.console.Bounds = Helpers.CenterRectangle(r, game.cam.ViewportWidth / 2, game.cam.ViewportHeight / 2);
             game.console.LineSpacing = 4;
             game.console.Font = game.content.Load<Nuclex.Fonts.BitmapFont>(Res.ConsoleFont);
 
