@@ -287,9 +287,7 @@ namespace Zider.Components
 				throw new System.IO.InvalidDataException(Resources.ValueIsNotColor + " " + Resources.NamedElement.Replace(Resources.RKEY, name));
 			}
 
-			Color value_ = new Color(R, G, B, A);
-
-			value = value_;
+			value = new Color(R, G, B, A);
 
 		}
 		
