@@ -111,8 +111,7 @@ namespace Zider.Console
 
                 // The map is loaded by a game component added here, so loading happens later in
                 // the game loop, not during this call.
-                Components.MapLoader ml = new Components.MapLoader(game, path);
-                game.Components.Add(ml);
+                game.Components.Add(new Components.MapLoader(game, path));
 
             }
             return String.Empty;
