@@ -263,16 +263,16 @@ namespace Zider.Console
             // gives 320.
             float w = game.CurrentMap.MapWidth;
             float h = game.CurrentMap.MapHeight;
-            float a = game.CurrentMap.BlockWidth;
-            float b = game.CurrentMap.BlockHeight;
+            float blockWidth = game.CurrentMap.BlockWidth;
+            float blockHeight = game.CurrentMap.BlockHeight;
 
-            w *= a;
-            h *= b;
+            w *= blockWidth;
+            h *= blockHeight;
 
             // The grid is resized on every call, even when only hiding it, so it follows the
             // current map.
             grid.SetGridSize(w, h);
-            grid.SetCellSize(a, b);
+            grid.SetCellSize(blockWidth, blockHeight);
 
             bool vis = grid.Visible;
             if ((args != null) && (args.Length > 0))
@@ -365,12 +365,12 @@ namespace Zider.Console
             RectangleRenderer rr = Helpers.FindComponent<RectangleRenderer>(game.Components);
             RectangleRenderer.RectangleInfo ri =
             rr.NamedRectangles[Zider.Properties.Resources.MapBoundsKey];
-            RectangleInfoValue w2 = new RectangleInfoValue(ri, RectangleInfoValue.SourceValue.Width);
-            RectangleInfoValue h2 = new RectangleInfoValue(ri, RectangleInfoValue.SourceValue.Height);
+            RectangleInfoValue boundsWidth = new RectangleInfoValue(ri, RectangleInfoValue.SourceValue.Width);
+            RectangleInfoValue boundsHeight = new RectangleInfoValue(ri, RectangleInfoValue.SourceValue.Height);
             AssignmentControllerFunction func = new AssignmentControllerFunction();
             
-            mapBoundsControllers.Add(game.ControllerManager.CreateController(w, w2, func));
-            mapBoundsControllers.Add(game.ControllerManager.CreateController(h, h2, func));
+            mapBoundsControllers.Add(game.ControllerManager.CreateController(w, boundsWidth, func));
+            mapBoundsControllers.Add(game.ControllerManager.CreateController(h, boundsHeight, func));
         }
 
         private void LoadDesktopGUI()
