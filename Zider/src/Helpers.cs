@@ -123,22 +123,22 @@ namespace Zider
         {
             Assembly assy = Assembly.GetExecutingAssembly();
             // The resource name is also used as the source path for relative script files.
-            List<T> main = GUIReader.Load<T>(assy.GetManifestResourceStream(file));
-            T o = null;
-            foreach(T c in main)
+            List<T> widgets = GUIReader.Load<T>(assy.GetManifestResourceStream(file));
+            T widget = null;
+            foreach(T c in widgets)
                 if (String.Compare(c.Name, name) == 0)
                 {
-                    o = c;
+                    widget = c;
                     break;
                 }
-            if (o == null)
+            if (widget == null)
                 throw new NullReferenceException(Resources.CouldNotFindWidget.Replace(Resources.RKEY, name)+"\n"+Resources.SourceFile + file);
             // The callback and data go to the whole subtree before Initilize, so children already
             // have their texture names and scripts when initialising.
-            SetGetTextureCallback(ed.GetGUITexture, o, true);
-            ExtractData(o, true, file);
-            o.Initilize(ed);
-            return o;
+            SetGetTextureCallback(ed.GetGUITexture, widget, true);
+            ExtractData(widget, true, file);
+            widget.Initilize(ed);
+            return widget;
         }
 
         public static void SetGetTextureCallback(GetTexture gt, GUIWidget c, bool children)
