@@ -57,20 +57,20 @@ namespace Zider
 
         public static List<DrawableGameComponent> SetVisibleComponents(ZiderGame game, bool value)
         {
-            List<DrawableGameComponent> temp = new List<DrawableGameComponent>();
+            List<DrawableGameComponent> drawables = new List<DrawableGameComponent>();
             for (int i = 0; i <= game.Components.Count - 1; ++i)
             {
-                object got = game.Components[i];
+                object component = game.Components[i];
                 // Only drawable components are changed and returned, so the caller can later
                 // restore their visibility from the list.
-                if(got is DrawableGameComponent)
+                if(component is DrawableGameComponent)
                 {
-                    DrawableGameComponent d = (DrawableGameComponent)got;
-                    temp.Add(d);
+                    DrawableGameComponent d = (DrawableGameComponent)component;
+                    drawables.Add(d);
                     d.Visible = value;
                 }
             }
-            return temp;
+            return drawables;
         }
 
         /// <summary>
