@@ -32,14 +32,14 @@ namespace Zider.Components
         }
 
         /// <summary>
-        /// gw and gh set the cell size, not the grid size; the grid stays 800 by 600 unless
+        /// cw and ch set the cell size, not the grid size; the grid stays 800 by 600 unless
         /// changed.
         /// </summary>
-        public GridRenderer(ZiderGame game, float gw, float gh) : base(game)
+        public GridRenderer(ZiderGame game, float cw, float ch) : base(game)
         {
             this.game = game;
-            cellWidth = gw;
-            cellHeight = gh;
+            cellWidth = cw;
+            cellHeight = ch;
         }
 
         public override void Initialize()
