@@ -96,15 +96,15 @@ namespace Zider.Components
           int cnt = 0;
           foreach (string key in game.CurrentMap.Textures.Keys)
           {
-            Texture2D txt = game.CurrentMap.Textures[key].Texture;
-            TextureItem item = new TextureItem(key, currentYOffset, txt.Height);
+            Texture2D tex = game.CurrentMap.Textures[key].Texture;
+            TextureItem item = new TextureItem(key, currentYOffset, tex.Height);
             textureitems.Add(item);
-            currentYOffset += txt.Height;
+            currentYOffset += tex.Height;
             cnt++;
             // The last texture's height is left out, so the scroll offset stops once the last
             // texture's top reaches the top of the screen. With heights 64, 128 and 32,
             // totalHeight is 192.
-            if (cnt != game.CurrentMap.Textures.Count) totalHeight += txt.Height;
+            if (cnt != game.CurrentMap.Textures.Count) totalHeight += tex.Height;
           }
 
           cState = ComponentState.UserSelection;
