@@ -170,14 +170,14 @@ namespace Zider.Classes
             if (!this.Visible) return;
             if (tex != null)
             {
-                Vector2 temp = new Vector2(Left, Top);
+                Vector2 screenPosition = new Vector2(Left, Top);
                 // Left and Top are relative to the parent, so they are mapped through the parent
                 // into screen space; a root widget uses them as they are.
                 if (Parent != null)
                 {
-                    temp = Parent.PointToScreen(new Vector2(Left, Top));
+                    screenPosition = Parent.PointToScreen(new Vector2(Left, Top));
                 }
-                Rectangle area = new Rectangle((int)temp.X, (int)temp.Y, Width, Height);
+                Rectangle area = new Rectangle((int)screenPosition.X, (int)screenPosition.Y, Width, Height);
                 // An empty source rectangle, the default, draws the whole texture.
                 sb.Draw(Texture, area, this.sourceRectangle == Rectangle.Empty ? (Rectangle?)null : this.sourceRectangle, color);
             }
