@@ -57,20 +57,20 @@ namespace Zider
 
         public static List<DrawableGameComponent> SetVisibleComponents(ZiderGame game, bool value)
         {
-            List<DrawableGameComponent> temp = new List<DrawableGameComponent>();
+            List<DrawableGameComponent> drawables = new List<DrawableGameComponent>();
             for (int i = 0; i <= game.Components.Count - 1; ++i)
             {
-                object got = game.Components[i];
+                object component = game.Components[i];
                 // Only drawable components are changed and returned, so the caller can later
                 // restore their visibility from the list.
-                if(got is DrawableGameComponent)
+                if(component is DrawableGameComponent)
                 {
-                    DrawableGameComponent d = (DrawableGameComponent)got;
-                    temp.Add(d);
+                    DrawableGameComponent d = (DrawableGameComponent)component;
+                    drawables.Add(d);
                     d.Visible = value;
                 }
             }
-            return temp;
+            return drawables;
         }
 
         /// <summary>
@@ -123,22 +123,22 @@ namespace Zider
         {
             Assembly assy = Assembly.GetExecutingAssembly();
             // The resource name is also used as the source path for relative script files.
-            List<T> main = GUIReader.Load<T>(assy.GetManifestResourceStream(file));
-            T o = null;
-            foreach(T c in main)
+            List<T> widgets = GUIReader.Load<T>(assy.GetManifestResourceStream(file));
+            T widget = null;
+            foreach(T c in widgets)
                 if (String.Compare(c.Name, name) == 0)
                 {
-                    o = c;
+                    widget = c;
                     break;
                 }
-            if (o == null)
+            if (widget == null)
                 throw new NullReferenceException(Resources.CouldNotFindWidget.Replace(Resources.RKEY, name)+"\n"+Resources.SourceFile + file);
             // The callback and data go to the whole subtree before Initilize, so children already
             // have their texture names and scripts when initialising.
-            SetGetTextureCallback(ed.GetGUITexture, o, true);
-            ExtractData(o, true, file);
-            o.Initilize(ed);
-            return o;
+            SetGetTextureCallback(ed.GetGUITexture, widget, true);
+            ExtractData(widget, true, file);
+            widget.Initilize(ed);
+            return widget;
         }
 
         public static void SetGetTextureCallback(GetTexture gt, GUIWidget c, bool children)
