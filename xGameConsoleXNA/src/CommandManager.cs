@@ -416,7 +416,7 @@ namespace xGameConsoleXNA
 			if (mobjAlias.Count == 0) {
 				return null;
 			}
-			string[] arrReturn = new string[mobjAlias.Count - 1 + 1];
+			string[] arrReturn = new string[mobjAlias.Count];
 			mobjAlias.Keys.CopyTo(arrReturn, 0);
 			return arrReturn;
 		}

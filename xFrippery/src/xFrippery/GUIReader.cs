@@ -71,7 +71,7 @@ namespace xFrippery
 
             // The root element name is compared case-insensitively, so "XFrippery" is accepted
             // too.
-            if (objDoc.DocumentElement.Name.ToLower().ToString() != "xfrippery")
+            if (objDoc.DocumentElement.Name.ToLower() != "xfrippery")
             {
                 throw new InvalidDataException("File does not contain a root elemnet named 'xfrippery'.");
             }

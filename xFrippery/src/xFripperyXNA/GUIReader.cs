@@ -46,7 +46,7 @@ namespace xFripperyXNA
 
             // The root element name is compared case-insensitively, so "xFrippery" and "XFRIPPERY"
             // are both accepted.
-            if (doc.DocumentElement.Name.ToLower().ToString() != "xfrippery")
+            if (doc.DocumentElement.Name.ToLower() != "xfrippery")
             {
                 throw new InvalidDataException("File does not contain a root elemnet named 'xfrippery'.");
             }

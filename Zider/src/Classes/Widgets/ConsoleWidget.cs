@@ -278,7 +278,6 @@ namespace Zider.Classes.Widgets
 
             if ( sender is GUIInput )
             {
-                GUIInput input = ( GUIInput )sender;
                 switch ( b )
                 {
                     // A right click clears the button back to the no-texture image, sized to that
@@ -319,7 +318,6 @@ namespace Zider.Classes.Widgets
 
             if ( sender is GUIInput )
             {
-                GUIInput input = ( GUIInput )sender;
                 switch ( b )
                 {
                     case MouseButtons.Right:
